@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameCore.UI.Various;
+using GalsaNia.Core.Messages;
+using GalsaNia.Core.Service;
+using GalsaNia.Quatatia.Modules.Error;
+using GalsaNia.Quatatia.Modules.Rewards;
+using Upgame.Alvario.Ads;
+using Upgame.Alvario.PrimeDay;
+using Alvario.GameCore.UI.PrimeDayOffers;
+using Alvario.Stonies.Modules.TimeChallenge;
+using Alvario.Stonies.Modules.PendingRewards;
+using Alvario.Stonies.Tracking.UI.FirstPaymentItem;
+using Alvario.Stonies.UI.Starterpack;
+using Alvario.Stonies.Payment;
+using UnityEngine;
+using UnityEngine.UI;
+using Alvario.Stonies.UI.TimeChallenge;
+
+namespace Alvario.Stonies.UI
+{
+    /// <summary>
+    /// Spawns, sorts and removes the action buttons in the scroll column, driven by message-bus
+    /// events.
+    /// </summary>
+    public class ActionButtons : MonoBehaviour
+    {
+        [Tooltip("Assign button prefab of time challenge button here")]
+        public TimeChallengeButton BtnTimeChallengePrefab;
+        [Tooltip("Assign button prefab of starterpack button here")]
+        public StarterpackButton BtnStarterpack;
+        [Tooltip("Assign button prefab of pending reward button here")]
+        public PendingRewardButton BtnRewardButton;
+        [Tooltip("Assign button prefab of first payment item reward here")]
+        public FirstPaymentItemButton BtnFirstPayment;
+        [Tooltip("Assign button prefab of a prime day offer here")]
+        public PrimeDayOfferButton BtnPrimeDayOffer;
+        [Tooltip("Assign button prefab of the camera button for ad videos here")]
+        public AdVideoActionButton BtnAdVideoButton;
+
+        [SerializeField] protected ScrollRect SclButtons;
+
+        private IMessageBus _bus;
+        private List<ActionButton> _buttons;
+
+        protected void Awake()
+        {
+            _buttons = new List<ActionButton>();
+            _bus = ServiceLocator.Instance.GetService<IMessageBus>();
+            _bus.Subscribe<AddTimeChallengeMessage>(OnAddTimeChallenge);
+            _bus.Subscribe<AddStarterpackMessage>(OnAddStarterpack);
+            _bus.Subscribe<DestroyButtonMessage>(OnDestroyButton);
+            _bus.Subscribe<DestroyPendingRewardMessage>(OnDestroyPendingRewardButton);
+            _bus.Subscribe<AddPendingRewardMessage>(OnAddPendingReward);
+            _bus.Subscribe<TerminateGameMessage>(OnTerminateGame);
+            _bus.Subscribe<OnSubmitPendingRewardMessage>(OnGrantPendingReward);
+            _bus.Subscribe<AddFirstPaymentItemsMessage>(OnAddFirstPaymentItem);
+            _bus.Subscribe<ShowPrimeDayOfferButtonMessage>(OnShowPrimeDayOfferButton);
+            _bus.Subscribe<AddAdVideoButtonMessage>(OnAddAdVideoButton);
+        }
+
+        private void OnAddAdVideoButton(AddAdVideoButtonMessage addAdVideoButtonMessage)
+        {
+            var dataButton = Instantiate(BtnAdVideoButton, SclButtons.content, false);
+            dataButton.OnClick += addAdVideoButtonMessage.OnClick;
+            dataButton.SetData(addAdVideoButtonMessage.Data, _bus);
+            _buttons.Add(dataButton);
+            UpdateAll();
+        }
+
+        public void SpawnTimeChallengeButton(VOTimeChallenge timeChallenge, Action<VOTimeChallenge> del)
+        {
+            // Expired or finished challenges get no button.
+            if (timeChallenge.State == VOTimeChallenge.TimeChallengeState.Expired || timeChallenge.State == VOTimeChallenge.TimeChallengeState.Finished)
+            {
+                //we do not need buttons of this type
+                return;
+            }
+
+            var button = Instantiate(BtnTimeChallengePrefab, SclButtons.content, false);
+            button.SetData(timeChallenge, _bus);
+            button.OnClick += del;
+            // Only time-challenge buttons report their own destruction back to remove themselves
+            // from the list.
+            button.OnDestroy += OnButtonDestroyed;
+            _buttons.Add(button);
+            UpdateAll();
+        }
+
+        private void OnButtonDestroyed(ActionButton button)
+        {
+            _buttons.Remove(button);
+        }
+
+        public void SpawnStarterpack(VOPaymentPackage paymentItem, Action<VOPaymentPackage> del)
+        {
+            var button = Instantiate(BtnStarterpack, SclButtons.content, false);
+            button.SetData(paymentItem, _bus);
+            button.OnClick += del;
+            _buttons.Add(button);
+            UpdateAll();
+        }
+
+        public void SpawnPrimeDayOfferButton(global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate template, Action<global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate> del)
+        {
+            var button = Instantiate(BtnPrimeDayOffer, SclButtons.content, false);
+            button.SetData(template, _bus);
+            button.OnClick += del;
+            _buttons.Add(button);
+            UpdateAll();
+        }
+
+        private void SpawnPendingRewardButton(VOReward reward, Action<VOReward> del)
+        {
+            // A pending reward of the same type with equal params only raises the existing
+            // button's count instead of adding a button.
+            foreach (var b in _buttons)
+            {
+                if (b is PendingRewardButton)
+                {
+                    var rewardButton = b as PendingRewardButton;
+                    if (rewardButton.GetData().Type == reward.Type &&
+                        rewardButton.GetData().Params.SequenceEqual(reward.Params))
+                    {
+                        rewardButton.IncreaseCount();
+                        return;
+                    }
+                }
+            }
+
+
+            var button = Instantiate(BtnRewardButton, SclButtons.content, false);
+            button.SetData(reward, _bus);
+            button.OnClick += del;
+            _buttons.Add(button);
+            UpdateAll();
+        }
+
+        /// <summary>
+        /// The scroll view is enabled only when there are more than four children. Example: five
+        /// buttons make it scrollable.
+        /// </summary>
+        protected void UpdateAll()
+        {
+            SclButtons.verticalScrollbar.numberOfSteps = SclButtons.content.transform.childCount;
+            SclButtons.enabled = SclButtons.content.transform.childCount > 4;
+            // Sibling order follows the sorted list, so priority decides the visual order.
+            _buttons.Sort();
+            for (var i = 0; i < _buttons.Count; i++)
+            {
+                _buttons[i].transform.SetSiblingIndex(i);
+            }
+        }
+
+        private void OnDestroyButton(DestroyButtonMessage destroyButtonMessage)
+        {
+            ActionButton destroyActionButton;
+            switch (destroyButtonMessage.ButtonToDestroy)
+            {
+                case DestroyButtonMessage.Button.Starterpack:
+                    destroyActionButton = _buttons.Find((b => b is StarterpackButton));
+                    break;
+                case DestroyButtonMessage.Button.FirstPayment:
+                    destroyActionButton = _buttons.Find((b => b is FirstPaymentItemButton));
+                    break;
+                case DestroyButtonMessage.Button.PrimeDayOfferButton:
+                    destroyActionButton = _buttons.Find((b => b is PrimeDayOfferButton));
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException();
+            }
+
+            // A missing button is not an error; the layout is still refreshed.
+            if (destroyActionButton != null)
+            {
+                _buttons.Remove(destroyActionButton);
+                Destroy(destroyActionButton.gameObject);
+            }
+            UpdateAll();
+        }
+
+        private void OnDestroyPendingRewardButton(DestroyPendingRewardMessage msg)
+        {
+            foreach (var b in _buttons)
+            {
+                if (b is PendingRewardButton)
+                {
+                    var rewardButton = b as PendingRewardButton;
+                    if (rewardButton.GetData().Type == msg.PendingReward.Type &&
+                        rewardButton.GetData().Params.SequenceEqual(msg.PendingReward.Params))
+                    {
+                        // A stacked reward loses one from its count; the button is destroyed only
+                        // at count 1.
+                        if (rewardButton.CurrentCount > 1)
+                        {
+                            rewardButton.DecreaseCount();
+                        }
+                        else
+                        {
+                            _buttons.Remove(b);
+                            Destroy(b.gameObject);
+                            UpdateAll();
+                        }
+                        // Return right after removing, so the modified list is never iterated
+                        // again.
+                        return;
+                    }
+                }
+            }
+        }
+
+        private void OnAddFirstPaymentItem(AddFirstPaymentItemsMessage addFirstPaymentItemsMessage)
+        {
+            var button = Instantiate(BtnFirstPayment, SclButtons.content, false);
+            // Only the first item in the message gets a button.
+            button.SetData(addFirstPaymentItemsMessage.Items[0], _bus);
+            _buttons.Add(button);
+            UpdateAll();
+        }
+
+        private void OnGrantPendingReward(OnSubmitPendingRewardMessage onSubmitPendingRewardMessage)
+        {
+            foreach (var buttonAction in _buttons)
+            {
+                var b = buttonAction as PendingRewardButton;
+                if (b == null)
+                    continue;
+                if (b.GetData().Type == onSubmitPendingRewardMessage.Reward.Type &&
+                    b.GetData().Params.SequenceEqual(onSubmitPendingRewardMessage.Reward.Params))
+                {
+                    if (b.CurrentCount > 1)
+                    {
+                        b.DecreaseCount();
+                        return;
+                    }
+                    // The loop breaks right after Remove, so the enumerator is never advanced over
+                    // the changed list.
+                    _buttons.Remove(b);
+                    Destroy(b.gameObject);
+                    UpdateAll();
+                    break;
+                }
+            }
+        }
+
+        private void OnTerminateGame(TerminateGameMessage terminateGameMessage)
+        {
+            if (_buttons == null) return;
+            foreach (var b in _buttons)
+            {
+                // Unity-destroyed objects compare equal to null, so these are skipped instead of
+                // destroyed again.
+                if (b == null)
+                {
+                    continue;
+                }
+                if (b.gameObject == null)
+                {
+                    continue;
+                }
+                Destroy(b.gameObject);
+            }
+            _buttons.Clear();
+            UpdateAll();
+        }
+
+        private void OnAddPendingReward(AddPendingRewardMessage addPendingRewardMessage)
+        {
+            SpawnPendingRewardButton(addPendingRewardMessage.Reward, addPendingRewardMessage.OnClick);
+        }
+
+        private void OnAddStarterpack(AddStarterpackMessage addStarterpackMessage)
+        {
+            SpawnStarterpack(addStarterpackMessage.PaymentItem, addStarterpackMessage.OnClick);
+        }
+
+        private void OnAddTimeChallenge(AddTimeChallengeMessage onSetTimeChallengeActive)
+        {
+            SpawnTimeChallengeButton(onSetTimeChallengeActive.TimeChallenge.Data, onSetTimeChallengeActive.OnClick);
+        }
+
+        private void OnShowPrimeDayOfferButton(ShowPrimeDayOfferButtonMessage showPrimeDayOfferButtonMessage)
+        {
+            SpawnPrimeDayOfferButton(showPrimeDayOfferButtonMessage.Template, showPrimeDayOfferButtonMessage.OnClick);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using GalsaNia.Core.Messages;
+using Modules.Upgrades;
+using GalsaNia.Quatatia.Modules.Upgrades;
+using GalsaNia.Quatatia.Park;
+
+namespace GalsaNia.Quatatia.Modules.EventBuildings.messages
+{
+  /// <summary>
+  /// Both payload fields are optional and may be null when published without them.
+  /// </summary>
+  public class UpgradeFinishedMessage : MessageBase
+  {
+    public BuildingDataProvider BuildingDataProvider;
+    public VOUpgrade Upgrade;
+    public UpgradeFinishedMessage(object sender, BuildingDataProvider buildingDataProvider = null, VOUpgrade upgrade = null) : base(sender)
+    {
+      this.BuildingDataProvider = buildingDataProvider;
+      this.Upgrade = upgrade;
+    }
+    
+  }
+}

@@ -1,0 +1,22 @@
+using Newtonsoft.Json;
+
+namespace GalsaNia.Quatatia.Modules.Experience
+{
+  /// <summary>
+  /// Per-level experience data as read from JSON.
+  /// </summary>
+  public class ExperienceLevelInfo : IExperienceLevelInfo
+  {
+    [JsonProperty("level")]
+    public uint Level { get; set; }
+
+    [JsonProperty("experience")]
+    public ulong Experience { get; set; }
+
+    [JsonProperty("experience_points")]
+    public uint ExperiencePoints { get; set; }
+
+    [JsonProperty("life_phase")]
+    public uint LifePhase { get; set; }
+  }
+}

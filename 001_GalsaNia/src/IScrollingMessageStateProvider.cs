@@ -1,0 +1,15 @@
+using System;
+using GalsaNia.Core.Game;
+using GalsaNia.Quatatia.Park.View;
+using UnityEngine;
+
+public interface IScrollingMessageStateProvider
+{
+	string Text { get; }
+
+	Cell Cell { get; }
+    
+	Vector3 WorldPosition { get; }
+
+	event EventHandler Kill;
+}

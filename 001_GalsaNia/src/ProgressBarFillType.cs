@@ -1,0 +1,5 @@
+public enum ProgressBarFillType
+{
+    Scale,
+    FillImage
+}

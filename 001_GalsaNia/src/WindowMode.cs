@@ -1,0 +1,7 @@
+public enum WindowMode
+{
+    FullyModal,
+    RessourcesUsable,
+    NonModal,
+    WarehouseUsable
+}

@@ -1,0 +1,5 @@
+public enum eCloudFlowBehavior
+{
+    SwitchLeftRight,
+    FlowTheSameWay
+}

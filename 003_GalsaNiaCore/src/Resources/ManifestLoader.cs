@@ -1,0 +1,59 @@
+using System;
+using System.Collections;
+using System.Text;
+using GalsaNia.Core.Resources;
+using GalsaNia.Core.Game;
+
+namespace GalsaNia.Core.Resources
+{
+
+    public class ManifestLoader : IManifestLoader, IResourceTypeHandler
+    {
+        public readonly IGraphSerializerFactory GraphSerializerFactory;
+        public readonly LoaderCollection ManifestLoaders;
+
+        public ManifestLoader(IGraphSerializerFactory factory)
+        {
+            GraphSerializerFactory = factory;
+            ManifestLoaders = new LoaderCollection();
+        }
+
+        public void LoadManifest(string data)
+        {
+            ManifestLoaders.Load(GraphSerializerFactory.CreateSerializer("manifest", data));
+        }
+
+        public void AddLoader(string elementName, IGraphLoader loader)
+        {
+            ManifestLoaders.AddLoader(elementName, loader);
+        }
+
+        /// <summary>
+        /// Accepts only a byte array or a string. This is an iterator, so neither the type check
+        /// nor the loading runs until the first MoveNext.
+        /// </summary>
+        public IEnumerator Handle( ResourceDefinition def, object data )
+        {
+            byte[] bytes = data as byte[];
+            string str = data as string;
+
+            string xml;
+
+            if( bytes != null ){
+                // Bytes are decoded as ASCII, so any byte above 127 becomes '?'.
+                ASCIIEncoding enc = new ASCIIEncoding(); 
+
+                xml = enc.GetString(bytes);
+            }else if( str != null ){
+                xml = str;
+            }else
+                throw new ArgumentException( "wrong type of data", "data" );
+
+            LoadManifest(xml);
+
+            // A single null is yielded, so the enumeration finishes after one step, once the
+            // manifest has loaded.
+            yield return null;
+        }
+    }
+}
