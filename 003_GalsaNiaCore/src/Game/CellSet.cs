@@ -267,9 +267,9 @@ namespace GalsaNia.Core.Game {
 		public CellSet GetBorderCells() {
 			var ret = new CellSet(0, 0);
 			foreach (var cell in _cells) {
-				for (int dx = -1; dx < 1; dx++) {
+				for (int dx = -1; dx <= 1; dx++) {
 					if (dx == 0) continue;
-					for (int dy = -1; dy < 1; dy++) {
+					for (int dy = -1; dy <= 1; dy++) {
 						if (dy == 0) continue;
 						var adjacent = Cell.GetCell(cell.X - dx, cell.Y + dy, 0);
 						if (!ret.Contains(adjacent) && !Contains(adjacent)) {
@@ -463,7 +463,7 @@ namespace GalsaNia.Core.Game {
 		/// <seealso cref="Serialize"/>
 		[Obsolete("Use DeserializeCompact except for compatibility")]
 		public void Deserialize(BinaryReader source) {
-			_cells.Clear();
+			Clear();
 			var count = source.ReadUInt32();
 			for (int i = 0; i < count; i++) {
 				_cells.Add(Cell.GetCell(source.ReadInt16(), source.ReadInt16(), source.ReadInt16()));

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Text;
-using GalsaNia.Core.Resources;
-using GalsaNia.Core.Game;
 
 namespace GalsaNia.Core.Resources
 {

@@ -1,5 +1,4 @@
 using System;
-using GalsaNia.Core.Utils;
 
 namespace GalsaNia.Core.WebServices
 {

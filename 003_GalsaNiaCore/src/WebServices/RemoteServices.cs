@@ -1,8 +1,6 @@
 using System;
 using System.Net;
 using GalsaNia.Core.Application;
-using GalsaNia.Core.Service;
-using System.Threading;
 using GalsaNia.Core.Utils;
 using System.Text;
 

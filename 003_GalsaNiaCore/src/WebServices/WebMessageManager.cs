@@ -1,4 +1,3 @@
-using System;
 using GalsaNia.Core.Utils;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using GalsaNia.Core.Utils;
-using System;
 
 namespace GalsaNia.Core.WebServices.JsonRPC
 {

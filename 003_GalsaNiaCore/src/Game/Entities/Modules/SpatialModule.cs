@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GalsaNia.Core.Messages;
 
 namespace GalsaNia.Core.Game.Entities.Modules
 {

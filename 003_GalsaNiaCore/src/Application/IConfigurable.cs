@@ -1,0 +1,7 @@
+namespace GalsaNia.Core.Application
+{
+    public interface IConfigurable
+    {
+        void Configure( IConfig config );
+    }
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Core.Application
+{
+    public interface IUpdater
+    {
+        void AddUpdatable( IUpdatable updatable );
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalsaNia.Core.Game.Entities
+{
+	public enum GameEntityState
+	{
+		Undefined,
+		Visible,
+		COMPLETED
+	}
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Core.Messages
+{
+    public interface IMessageSubscription
+    {
+        void Deliver(IMessage message);
+    }
+}

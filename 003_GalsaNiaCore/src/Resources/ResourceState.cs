@@ -1,0 +1,9 @@
+namespace GalsaNia.Core.Resources
+{
+    public enum ResourceState
+    {
+        NotLoaded,
+        Loading,
+        Loaded
+    }
+}
