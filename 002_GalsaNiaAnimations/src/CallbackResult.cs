@@ -1,4 +1,3 @@
-using GalsaNia.Animations.Config;
 
 
 namespace GalsaNia.Animations

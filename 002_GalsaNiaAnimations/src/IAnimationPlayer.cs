@@ -1,4 +1,3 @@
-using GalsaNia.Animations.Config;
 using UnityEngine;
 
 namespace GalsaNia.Animations

@@ -1,4 +1,3 @@
-using GalsaNia.Animations.Config;
 using System.Collections.Generic;
 using UnityEngine;
 

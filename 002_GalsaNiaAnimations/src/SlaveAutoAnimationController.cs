@@ -1,6 +1,4 @@
-using GalsaNia.Animations;
 using GalsaNia.Animations.Config;
-using UnityEngine;
 
 namespace GalsaNia.Animations
 {
