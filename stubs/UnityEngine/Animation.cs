@@ -73,7 +73,6 @@ namespace UnityEngine
         RuntimeAnimatorController() : this(new AnimationClip[0]) { }
         public RuntimeAnimatorController(params AnimationClip[] states) { m_Clips = states ?? new AnimationClip[0]; }
 
-        public AnimationClip[] animationClips => States.Select(ClipOf).ToArray();
         internal virtual string[] States => m_Clips.Where(c => c != null).Select(c => c.name).ToArray();
         internal virtual AnimationClip ClipOf(string state) => m_Clips.FirstOrDefault(c => c != null && c.name == state);
         internal virtual int Version => _version;

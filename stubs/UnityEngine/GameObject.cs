@@ -132,7 +132,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => m_Enabled && _go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

@@ -18,9 +18,6 @@ namespace UnityEngine.UI
         readonly List<UIVertex> _vertices = new List<UIVertex>();
         readonly List<int> _indices = new List<int>();
 
-        public int currentVertCount => _vertices.Count;
-        public int currentIndexCount => _indices.Count;
-
         public void Clear() { _vertices.Clear(); _indices.Clear(); }
 
         /// <summary>Appends four vertices and the triangles 0-1-2 and 2-3-0.</summary>
