@@ -60,7 +60,7 @@ namespace GalsaNia.Quatatia.Modules.EvoLevel
 
         void getEvoLevels_OnError(WebError error)
         {
-            Logger.Log("[EvoLevels]Error during getEvoLevels: " + error.message, LogLevel.ERROR);
+            Logger.Log("[EvoLevels]Error during getEvoLevels: " + error.message, LogLevel.Error);
         }
 
         public  VOEvoLevel GetEvoLevelData(int level)

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GalsaNia.Core.Application;
+using GalsaNia.Core.Messages;
+using GalsaNia.Core.Resources;
+using GalsaNia.Core.Service;
+using GalsaNia.Core.Utils;
+using GalsaNia.Core.WebServices;
+using GalsaNia.Quatatia.Modules.EvoLevel;
+using UnityEngine;
+using Logger = GalsaNia.Core.Utils.Logger;
+
+/// <summary>
+/// Starts the game: reads config.xml, creates the bus, the remote services and the game's services,
+/// registers them in the ServiceLocator, loads the definitions manifest and initialises the services
+/// in priority order, each once its dependencies are initialised. Ticks RemoteServices every frame.
+/// </summary>
+public class Bootstrap : MonoBehaviour, IUpdater
+{
+    /// <summary>
+    /// The screen resolution when the game started.
+    /// </summary>
+    public static int StartWidth { get; private set; }
+    public static int StartHeight { get; private set; }
+
+    /// <summary>
+    /// Folder of config.xml and definitions.xml; beside the game unless set before the first frame.
+    /// </summary>
+    public string DataFolder = AppDomain.CurrentDomain.BaseDirectory;
+
+    private readonly List<IUpdatable> _updatables = new List<IUpdatable>();
+    private readonly List<IInitializable> _starting = new List<IInitializable>();
+    private readonly List<IInitializable> _initialising = new List<IInitializable>();
+    private MessageQueue _queue;
+
+    void Start()
+    {
+        StartWidth = Screen.width;
+        StartHeight = Screen.height;
+        Logger.LoggingMessage += OnLoggingMessage;
+
+        var bus = new MessageBus();
+        _queue = new MessageQueue();
+        var remote = new RemoteServices(new NewtonsoftJsonConverter(), _queue);
+        remote.Configure(XmlConfig.Load(Path.Combine(DataFolder, "config.xml")));
+        remote.SetUpdater(this);
+
+        var services = ServiceLocator.Instance;
+        services.RegisterService<IMessageBus>(bus);
+        var evoLevelManager = new EvoLevelManager(bus, new EvoLevelService(remote));
+        services.RegisterService<IEvoLevelManager>(evoLevelManager);
+
+        var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
+        manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
+
+        _starting.AddRange(new IInitializable[] { evoLevelManager }
+            .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
+    }
+
+    void Update()
+    {
+        foreach (var updatable in _updatables.ToArray())
+            if (!updatable.TimedUpdate(Time.deltaTime))
+                _updatables.Remove(updatable);
+
+        foreach (var service in _starting.ToArray())
+            if (service.Initialize())
+            {
+                Logger.Log("[Bootstrap]Initialising " + service.GetType().Name);
+                _starting.Remove(service);
+                _initialising.Add(service);
+            }
+        foreach (var service in _initialising.Where(each => each.IsInitialized).ToArray())
+        {
+            Logger.Log("[Bootstrap]" + service.GetType().Name + " initialised");
+            _initialising.Remove(service);
+        }
+    }
+
+    void OnDestroy()
+    {
+        Logger.LoggingMessage -= OnLoggingMessage;
+        if (_queue != null)
+            _queue.Reset();
+    }
+
+    public void AddUpdatable(IUpdatable updatable)
+    {
+        _updatables.Add(updatable);
+    }
+
+    private static void OnLoggingMessage(object sender, LogEventArgs e)
+    {
+        if (e.level == LogLevel.Error)
+            Debug.LogError(e.message);
+        else if (e.level == LogLevel.Warning)
+            Debug.LogWarning(e.message);
+        else
+            Debug.Log(e.message);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Modules.EvoLevel
+{
+    public interface IEvoLevel
+    {
+        int Level { get; }
+    }
+}

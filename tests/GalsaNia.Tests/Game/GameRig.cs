@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GalsaNia.Core.Service;
+using GameServer;
+using UnityEngine;
+
+namespace GalsaNia.Tests.Game
+{
+    /// <summary>
+    /// Starts the game as the player does: the game server stand-in on a free loopback port with a
+    /// copy of its sample data, and a GameObject with Bootstrap whose config points there. Tests
+    /// change the data before Start and run frames until a condition holds. The engine is global,
+    /// so tests using the rig join the "UnityEngine" collection.
+    /// </summary>
+    public class GameRig : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "galsania-game-" + Guid.NewGuid().ToString("N"));
+        public readonly List<string> Log = new List<string>();
+        private readonly StandInServer _server;
+        private GameObject _game;
+
+        public GameRig()
+        {
+            var baseDir = AppDomain.CurrentDomain.BaseDirectory;
+            Directory.CreateDirectory(Path.Combine(Folder, "data"));
+            foreach (var file in Directory.GetFiles(Path.Combine(baseDir, "data")))
+                File.Copy(file, Path.Combine(Folder, "data", Path.GetFileName(file)));
+            File.Copy(Path.Combine(baseDir, "definitions.xml"), Path.Combine(Folder, "definitions.xml"));
+
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            File.WriteAllText(Path.Combine(Folder, "config.xml"), File.ReadAllText(Path.Combine(baseDir, "config.xml"))
+                .Replace("127.0.0.1:8080", "127.0.0.1:" + port).Replace("maxRetries=\"3\"", "maxRetries=\"0\""));
+
+            _server = new StandInServer(port, Path.Combine(Folder, "data"), new StringWriter());
+            _server.Start();
+            Application.logMessageReceived += OnLog;
+        }
+
+        public void Data(string method, string json)
+        {
+            var file = Path.Combine(Folder, "data", method + ".json");
+            if (json == null) File.Delete(file);
+            else File.WriteAllText(file, json);
+        }
+
+        public T Service<T>()
+        {
+            return ServiceLocator.Instance.GetService<T>();
+        }
+
+        public void Start()
+        {
+            _game = new GameObject("Bootstrap");
+            _game.AddComponent<Bootstrap>().DataFolder = Folder;
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds; false when it still does not after ten seconds.
+        /// </summary>
+        public bool RunUntil(Func<bool> condition)
+        {
+            for (var i = 0; i < 500; i++)
+            {
+                Engine.RunFrame(0.02f);
+                if (condition()) return true;
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        private void OnLog(string text, string stackTrace, LogType type)
+        {
+            lock (Log) Log.Add(type + ": " + text);
+        }
+
+        public void Dispose()
+        {
+            if (_game != null) UnityEngine.Object.Destroy(_game);
+            Engine.RunFrame(0.02f);
+            Application.logMessageReceived -= OnLog;
+            _server.Stop();
+            Directory.Delete(Folder, true);
+        }
+    }
+}
