@@ -32,9 +32,10 @@ namespace GalsaNia.Core.Helper
                 {
                     Add(item);
                 }
+                rebuildSubset();
             }
             // This is hooked up after the initial items are added, so filling the list does not
-            // rebuild the subset once per item.
+            // rebuild the subset once per item; it is rebuilt once above instead.
             OnChanged += OnListChanged;
         }
 
@@ -126,7 +127,7 @@ namespace GalsaNia.Core.Helper
             else
             {
                 if (index < 0) index = 0;
-                if (index > PageCount) index = PageCount;
+                if (index > PageCount - 1) index = PageCount - 1;
             }
             return GetSubsetForPage(index);
         }
@@ -150,7 +151,8 @@ namespace GalsaNia.Core.Helper
                 else
                 {
                     if (value < 0) value = 0;
-                    if (value > PageCount) value = PageCount;
+                    // An empty list has no last page and stays on page 0.
+                    if (value > PageCount - 1) value = Math.Max(PageCount - 1, 0);
                 }
                 // OnSubsetChanged is raised only when the index really changes.
                 if (value != old)

@@ -72,11 +72,13 @@ namespace GalsaNia.Core.Util
         public static IEnumerable<T> ElemenentWithMin<T,TCompare>(this IEnumerable<T> @this, Func<T,TCompare> func) where TCompare:IComparable
         {
             T min = default(T);
+            var found = false;
 
-            // While min is still default, any non-default element replaces it.
-            foreach (var each in @this.Where(each => (Equals(min, default(T)) && !Equals(each, default(T))) || func(each).CompareTo(func(min)) < 0))
+            // The first element always becomes min, so an element equal to default(T) can be it.
+            foreach (var each in @this.Where(each => !found || func(each).CompareTo(func(min)) < 0))
             {
                 min = each;
+                found = true;
             }
 
             return @this.Where(each => func(min).CompareTo(func(each)) == 0);

@@ -86,6 +86,24 @@ namespace GalsaNia.Tests.Core
 		}
 
 		[Fact]
+		public void RotationReindexesTheEntity()
+		{
+			var bus = new MessageBus();
+			var manager = new EntityManager(bus);
+			var hut = Make(bus, 7, 7, 3, 2, TestEntityType.House);
+			manager.AddEntity(hut);
+			var spatial = (SpatialModule)hut.Spatial;
+			var revision = spatial.StateRevision;
+
+			spatial.RotateAround(7, 7, 90);
+			Assert.Equal(C(5, 7), spatial.Cell);
+			Assert.True(spatial.Occupies(C(5, 9)) && !spatial.Occupies(C(9, 7)));
+			Assert.Empty(manager.GetNonGroundEntitiesAt(C(9, 7)));
+			Assert.Equal(new[] { hut }, manager.GetNonGroundEntitiesAt(C(5, 8)));
+			Assert.True(spatial.StateRevision > revision);
+		}
+
+		[Fact]
 		public void EntityTypesCastByNameAndRefuseDuplicates()
 		{
 			Assert.Same(TestEntityType.House, (GameEntityType)"test-house");

@@ -45,8 +45,18 @@ namespace GalsaNia.Tests.Core
 			list.SelectPage(0);
 			Assert.Equal(0, changes);
 			list.SelectPage(9);
-			Assert.Equal(3, list.SelectedPageIndex);
-			Assert.Empty(new PagedList<int>().GetPageSubset(0));
+			Assert.Equal(2, list.SelectedPageIndex);
+			var empty = new PagedList<int>();
+			empty.NextPage();
+			Assert.Equal(0, empty.SelectedPageIndex);
+			Assert.Empty(empty.GetPageSubset(0));
+
+			var letters = new PagedList<string>(4, "abcdefghij".Select(c => c.ToString()));
+			Assert.Equal(4, letters.PageItemCount);
+			Assert.Equal(new[] { "i", "j" }, letters.GetPageSubset(7));
+			letters.SelectPage(2);
+			letters.NextPage();
+			Assert.Equal((2, 2), (letters.SelectedPageIndex, letters.PageItemCount));
 		}
 	}
 }

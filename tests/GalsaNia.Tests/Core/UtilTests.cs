@@ -19,6 +19,9 @@ namespace GalsaNia.Tests.Core
 			Assert.Equal(new[] { 3, 2, 1 }, list.GetRandomDistinctElements(3).OrderByDescending(x => x));
 			Assert.Throws<ArgumentException>(() => list.GetRandomDistinctElements(4).ToList());
 			Assert.Equal(new[] { "bb", "cc" }, new[] { "ddd", "bb", "cc" }.ElemenentWithMin(s => s.Length));
+			Assert.Equal(new[] { 0 }, new[] { 4, 0, 9 }.ElemenentWithMin(x => x));
+			Assert.Equal(new[] { 0.0 }, new[] { 2.5, 0, 7 }.ElemenentWithMin(x => x));
+			Assert.Equal(new[] { 0, 0 }, new[] { 3, 0, 5, 0 }.ElemenentWithMin(x => x));
 			Assert.Same(list, list.AsList());
 			Assert.Equal(new[] { 7 }, 7.Yield().AsArray());
 			Assert.Null(((IEnumerable<int>)null).AsArray());

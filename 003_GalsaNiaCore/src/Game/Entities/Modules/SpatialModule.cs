@@ -276,12 +276,17 @@ namespace GalsaNia.Core.Game.Entities.Modules
 
 		public void RotateAround(float rotX, float rotY, float rotation)
 		{
+			var old = this.Cell;
+			RememberCellSet(_globalOccupiedCells);
 			_globalOccupiedCells.RotateAround(rotX, rotY,
 				rotation * Math.PI / 180.0f);
 			// Degrees kept in (-360, 360); C# % keeps the sign, so -90 stays -90.
 			_cellRotation = (_cellRotation + rotation) % 360;
 			// only top left is guaranteed to be on grid
 			Cell = _globalOccupiedCells.GetTopLeftCell();
+			// Reported like Reset: deformation first, then the move if the top left changed.
+			OnDeformed(_rememberedCells);
+			OnMoved(old, Cell, _rememberedCells);
 		}
 
 		public CellSet LocalCells
