@@ -8,7 +8,15 @@ using GalsaNia.Core.Resources;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
 using GalsaNia.Core.WebServices;
+using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.EvoLevel;
+using GalsaNia.Quatatia.Modules.Extension;
+using GalsaNia.Quatatia.Modules.Items.Products;
+using GalsaNia.Quatatia.Modules.Tasks;
+using GalsaNia.Quatatia.Park;
+using GalsaNia.Quatatia.Payment;
+using GalsaNia.Quatatia.User;
+using GalsaNia.Quatatia.WebServices.Batches;
 using UnityEngine;
 using Logger = GalsaNia.Core.Utils.Logger;
 
@@ -17,7 +25,7 @@ using Logger = GalsaNia.Core.Utils.Logger;
 /// registers them in the ServiceLocator, loads the definitions manifest and initialises the services
 /// in priority order, each once its dependencies are initialised. Ticks RemoteServices every frame.
 /// </summary>
-public class Bootstrap : MonoBehaviour, IUpdater
+public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
 {
     /// <summary>
     /// The screen resolution when the game started.
@@ -49,13 +57,29 @@ public class Bootstrap : MonoBehaviour, IUpdater
 
         var services = ServiceLocator.Instance;
         services.RegisterService<IMessageBus>(bus);
+        services.RegisterService<ICoroutineStarter>(this);
+        services.RegisterService<IBatchManager>(new BatchManager(remote));
         var evoLevelManager = new EvoLevelManager(bus, new EvoLevelService(remote));
         services.RegisterService<IEvoLevelManager>(evoLevelManager);
+        var userManager = new UserManager(bus, new UserService(remote), evoLevelManager);
+        services.RegisterService<IUserManager>(userManager);
+        services.RegisterService<IEvoLevelProvider>(userManager);
+        var productManager = new ProductManager(bus, new ProductService(remote));
+        services.RegisterService<IProductManager>(productManager);
+        var paymentManager = new PaymentManager(productManager);
+        services.RegisterService<IPaymentManager>(paymentManager);
+        var taskFactory = new TaskFactory();
+        services.RegisterService<ITaskFactory>(taskFactory);
+        var parkManager = new ParkManager(bus, new ParkService(remote));
+        services.RegisterService<IInstanceManager>(new InstanceManager(new ParkInstance(true, parkManager)));
+        var extensionManager = new ExtensionManager(bus, new ExtensionService(remote), productManager, taskFactory, paymentManager);
+        services.RegisterService<IExtensionManager>(extensionManager);
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
+        manifestLoader.AddLoader("extensions", extensionManager);
         manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
 
-        _starting.AddRange(new IInitializable[] { evoLevelManager }
+        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager }
             .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
     }
 

@@ -4,7 +4,11 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Linq;
+using GalsaNia.Core.Game.Entities;
+using GalsaNia.Core.Messages;
 using GalsaNia.Core.Service;
+using GalsaNia.Quatatia.Park;
 using GameServer;
 using UnityEngine;
 
@@ -20,6 +24,7 @@ namespace GalsaNia.Tests.Game
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "galsania-game-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Log = new List<string>();
+        public readonly StringWriter ServerLog = new StringWriter();
         private readonly StandInServer _server;
         private GameObject _game;
 
@@ -38,7 +43,7 @@ namespace GalsaNia.Tests.Game
             File.WriteAllText(Path.Combine(Folder, "config.xml"), File.ReadAllText(Path.Combine(baseDir, "config.xml"))
                 .Replace("127.0.0.1:8080", "127.0.0.1:" + port).Replace("maxRetries=\"3\"", "maxRetries=\"0\""));
 
-            _server = new StandInServer(port, Path.Combine(Folder, "data"), new StringWriter());
+            _server = new StandInServer(port, Path.Combine(Folder, "data"), ServerLog);
             _server.Start();
             Application.logMessageReceived += OnLog;
         }
@@ -59,6 +64,43 @@ namespace GalsaNia.Tests.Game
         {
             _game = new GameObject("Bootstrap");
             _game.AddComponent<Bootstrap>().DataFolder = Folder;
+        }
+
+        /// <summary>
+        /// Collects the messages of type T published from now on.
+        /// </summary>
+        public List<T> Capture<T>() where T : class, IMessage
+        {
+            var messages = new List<T>();
+            Service<IMessageBus>().Subscribe<T>(messages.Add);
+            return messages;
+        }
+
+        /// <summary>
+        /// True once the server has received a call of the method.
+        /// </summary>
+        public bool Called(string method)
+        {
+            return RunUntil(() => ServerLog.ToString().Contains(method));
+        }
+
+        /// <summary>
+        /// Starts the game and runs it until the own park is loaded.
+        /// </summary>
+        public void StartPark()
+        {
+            Start();
+            if (!RunUntil(() => Service<IInstanceManager>().Own.ParkManager.ParkData != null))
+                throw new TimeoutException("The park did not load: " + string.Join("\n", Log));
+        }
+
+        /// <summary>
+        /// The entity of the own park whose park object has the id.
+        /// </summary>
+        public GameEntity Entity(string id)
+        {
+            return Service<IInstanceManager>().Own.EntityManager.GetEntities()
+                .First(each => each.GetModule<ParkObjectDataProvider>().Data.id == id);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using GalsaNia.Core.Messages;
 using GalsaNia.Core.Resources;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
+using GalsaNia.Core.WebServices;
 using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Extension.Commands;
@@ -24,7 +25,6 @@ using GalsaNia.Quatatia.Services;
 using GalsaNia.Quatatia.ValueObjects;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.WebServices;
-using GalsaNia.Quatatia.Park.MaterialSupplier;
 
 namespace GalsaNia.Quatatia.Modules.Extension
 {

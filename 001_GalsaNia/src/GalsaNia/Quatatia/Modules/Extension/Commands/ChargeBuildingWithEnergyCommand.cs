@@ -1,4 +1,4 @@
-using Core.Game.Entities;
+using GalsaNia.Core.Game.Entities;
 using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.Effects;
 using GalsaNia.Quatatia.Modules.Effects.Messages;

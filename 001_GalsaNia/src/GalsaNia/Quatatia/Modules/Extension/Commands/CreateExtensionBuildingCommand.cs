@@ -1,10 +1,7 @@
-using Core.Game.Entities;
-using GalsaNia.Quatatia.Modules.Extension.messages;
+using GalsaNia.Core.Game.Entities;
 using GalsaNia.Quatatia.Modules.Items.Products;
-using GalsaNia.Quatatia.Modules.Scripts;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Park.Commands;
-using GalsaNia.Quatatia.Park.View;
 using GalsaNia.Quatatia.Services;
 using System.Collections.Generic;
 using UnityEngine;

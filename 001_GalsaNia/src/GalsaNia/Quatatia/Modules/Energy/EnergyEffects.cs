@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Modules.Energy
+{
+    public enum EnergyEffects
+    {
+        Hammer
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.Modules.Energy
+{
+    public enum UseEnergyAllowance
+    {
+        Allowed,
+        DefaultNotAllowed,
+        HigherEvoRequired
+    }
+}

@@ -1,0 +1,14 @@
+using GalsaNia.Quatatia.Modules.Mongo;
+
+namespace GalsaNia.Quatatia.Modules.Items.Products
+{
+    public interface IProductTemplate
+    {
+        MongoId Id { get; }
+
+        /// <summary>
+        /// The price in premium currency; 0 when it cannot be bought.
+        /// </summary>
+        int Price { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Payment
+{
+    public interface IPaymentManager
+    {
+        void ExecuteRequest(IPaymentRequest request);
+    }
+}
