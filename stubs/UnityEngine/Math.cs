@@ -39,6 +39,14 @@ namespace UnityEngine
         public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+
+        /// <summary>Moves current straight toward target by at most maxDistanceDelta, never past it.</summary>
+        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+        {
+            var distance = Distance(current, target);
+            return distance <= maxDistanceDelta || distance == 0 ? target : current + (target - current) / distance * maxDistanceDelta;
+        }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -84,6 +92,26 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+        static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+
+        /// <summary>The angle in degrees between two rotations; 0 when they are nearly the same.</summary>
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            var dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
+            return dot > 1f - 1e-6f ? 0f : (float)(Math.Acos(dot) * 2 * Mathf.Rad2Deg);
+        }
+
+        /// <summary>Turns from toward to by at most maxDegreesDelta, along the shorter arc (spherical interpolation).</summary>
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            var angle = Angle(from, to);
+            if (angle <= maxDegreesDelta) return to;
+            var dot = Dot(from, to);
+            if (dot < 0) { to = new Quaternion(-to.x, -to.y, -to.z, -to.w); dot = -dot; }
+            double theta = Math.Acos(Math.Min(dot, 1f)), t = maxDegreesDelta / angle;
+            float a = (float)(Math.Sin((1 - t) * theta) / Math.Sin(theta)), b = (float)(Math.Sin(t * theta) / Math.Sin(theta));
+            return new Quaternion(a * from.x + b * to.x, a * from.y + b * to.y, a * from.z + b * to.z, a * from.w + b * to.w);
+        }
 
         public Vector3 eulerAngles
         {
@@ -153,6 +181,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     }
 
     /// <summary>Global random source; InitState seeds it.</summary>
