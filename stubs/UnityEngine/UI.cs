@@ -19,6 +19,8 @@ namespace UnityEngine.UI
         readonly List<int> _indices = new List<int>();
 
         public void Clear() { _vertices.Clear(); _indices.Clear(); }
+        public int currentVertCount => _vertices.Count;
+        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = _vertices[i]; }
 
         /// <summary>Appends four vertices and the triangles 0-1-2 and 2-3-0.</summary>
         public void AddUIVertexQuad(UIVertex[] verts)
