@@ -1,6 +1,5 @@
 using System;
 using GalsaNia.Core.Game;
-using GalsaNia.Quatatia.Park.View;
 using UnityEngine;
 
 public interface IScrollingMessageStateProvider
