@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Alvario.Stonies.Modules.TimeChallenge;
 using GalsaNia.Core.Application;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Resources;
@@ -12,12 +13,14 @@ using GalsaNia.Quatatia.Modules.Commands;
 using GalsaNia.Quatatia.Modules.EvoLevel;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Products;
+using GalsaNia.Quatatia.Modules.StoryTasks;
 using GalsaNia.Quatatia.Modules.Tasks;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.User;
 using GalsaNia.Quatatia.WebServices.Batches;
 using UnityEngine;
+using Upgame.Modules.Container;
 using Logger = GalsaNia.Core.Utils.Logger;
 
 /// <summary>
@@ -74,12 +77,17 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         services.RegisterService<IInstanceManager>(new InstanceManager(new ParkInstance(true, parkManager)));
         var extensionManager = new ExtensionManager(bus, new ExtensionService(remote), productManager, taskFactory, paymentManager);
         services.RegisterService<IExtensionManager>(extensionManager);
+        services.RegisterService<IContainerManager>(new ContainerManager(services.GetService<IInstanceManager>()));
+        var storyTaskManager = new StoryTaskManager(bus, new StoryTaskService(remote));
+        services.RegisterService<IStoryTaskManager>(storyTaskManager);
+        var timeChallengeManager = new TimeChallengeManager(bus, new TimeChallengeService(remote));
+        services.RegisterService<ITimeChallengeManager>(timeChallengeManager);
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);
         manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
 
-        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager }
+        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager, storyTaskManager, timeChallengeManager }
             .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
     }
 

@@ -1,7 +1,5 @@
 using GalsaNia.Quatatia.Helper;
-using GalsaNia.Quatatia.Modules.Item;
 using GalsaNia.Quatatia.Modules.Rewards;
-using GalsaNia.Quatatia.Views.UI;
 using System;
 using GalsaNia.Core.Messages;
 using Alvario.Stonies.Modules.PendingRewards;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GalsaNia.Quatatia.Modules.Decoration.VO;
 using GalsaNia.Quatatia.Park;
 using Newtonsoft.Json;
 
@@ -24,6 +25,12 @@ namespace GalsaNia.Quatatia.ValueObjects
 
         [JsonProperty("buildings")]
         public List<VOBuilding> Buildings = new List<VOBuilding>();
+
+        /// <summary>
+        /// The decorations the player keeps in the cave instead of the park.
+        /// </summary>
+        [JsonProperty("cave")]
+        public List<VODecoration> Cave = new List<VODecoration>();
 
         IEnumerable<string> IPark.UnlockedExtensions
         {

@@ -3,11 +3,10 @@ using GalsaNia.Quatatia.Modules.Items;
 using GalsaNia.Quatatia.Modules.Items.Production;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Core.Service;
-using GalsaNia.Core.WebServices.RemoteServices;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Park.Commands;
 using GalsaNia.Quatatia.Park.Messages;
-using Galsania.Upgame.WebServices.DataTransfer;
+using GalsaNia.Quatatia.WebServices.Batches;
 using Upgame.Modules.Container;
 
 namespace Alvario.Stonies.Modules.PendingRewards

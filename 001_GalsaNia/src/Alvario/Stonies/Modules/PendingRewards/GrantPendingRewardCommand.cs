@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using GalsaNia.Core.Service;
-using GalsaNia.Core.WebServices.RemoteServices;
+using static GalsaNia.Core.WebServices.RemoteServices;
 using GalsaNia.Quatatia.Helper;
-using GalsaNia.Quatatia.HTTP;
 using GalsaNia.Quatatia.Modules.Decoration;
 using GalsaNia.Quatatia.Modules.Decoration.VO;
 using GalsaNia.Quatatia.Modules.Rewards;
-using GalsaNia.Quatatia.Modules.Rewards.Message;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Park.Commands;
-using Galsania.Upgame.WebServices.DataTransfer;
+using GalsaNia.Quatatia.WebServices.Batches;
 using Upgame.Modules.Container;
 
 namespace Alvario.Stonies.Modules.PendingRewards

@@ -6,7 +6,6 @@ using GalsaNia.Quatatia.Services;
 using Newtonsoft.Json;
 using GalsaNia.Core.Service;
 using UnityEngine;
-using GalsaNia.Core.Utils.Linq;
 
 namespace GalsaNia.Quatatia.Modules.Rewards
 {

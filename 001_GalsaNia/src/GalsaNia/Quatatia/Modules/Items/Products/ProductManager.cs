@@ -16,6 +16,7 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
     public class ProductManager : InitializableService, IProductManager
     {
         public const string PRODUCT_CURRENCY_PREMIUM = "crystals";
+        public const string PRODUCT_PREMIUM_SHARD = "crystal_shards";
 
         private readonly ProductService _service;
         private Dictionary<string, VOProductTemplate> _templates = new Dictionary<string, VOProductTemplate>();

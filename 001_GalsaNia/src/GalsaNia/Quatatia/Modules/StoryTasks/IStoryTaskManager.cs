@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GalsaNia.Quatatia.Modules.StoryTasks
+{
+    public interface IStoryTaskManager
+    {
+        IEnumerable<VOStoryTask> GetStoryTasks();
+    }
+}

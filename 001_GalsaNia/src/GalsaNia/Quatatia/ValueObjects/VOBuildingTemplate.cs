@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.ValueObjects
+{
+    /// <summary>
+    /// The template of a building.
+    /// </summary>
+    public class VOBuildingTemplate : VOParkObjectTemplate
+    {
+    }
+}
