@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GalsaNia.Core.Application;
+using GalsaNia.Core.Game.Input;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Resources;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
 using GalsaNia.Core.WebServices;
 using GalsaNia.Quatatia.Modules.Commands;
+using GalsaNia.Quatatia.Modules.Construction;
 using GalsaNia.Quatatia.Modules.EvoLevel;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Products;
@@ -74,6 +76,8 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         services.RegisterService<IInstanceManager>(new InstanceManager(new ParkInstance(true, parkManager)));
         var extensionManager = new ExtensionManager(bus, new ExtensionService(remote), productManager, taskFactory, paymentManager);
         services.RegisterService<IExtensionManager>(extensionManager);
+        services.RegisterService<IInputManager>(new InputManager());
+        services.RegisterService<IConstructionManager>(new ConstructionManager(parkManager, services.GetService<IInstanceManager>()));
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);

@@ -10,7 +10,7 @@ using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Paths;
 using GalsaNia.Quatatia.Park.Messages;
 using GalsaNia.Quatatia.Park;
-using Galsania.Upgame.Core.Modules.Location;
+using GalsaNia.Quatatia.Park.Constructions;
 
 namespace Alvario.Stonies.UI
 {

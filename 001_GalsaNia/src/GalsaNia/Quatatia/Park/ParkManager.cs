@@ -7,11 +7,15 @@ using GalsaNia.Core.Game.Entities.Modules;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
+using GalsaNia.Quatatia.Modules.Animals.Park;
+using GalsaNia.Quatatia.Modules.Employees;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Quatatia.Modules.Paths;
 using GalsaNia.Quatatia.Park.EntityModules;
+using GalsaNia.Quatatia.Park.MaterialSupplier;
+using GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables;
 using GalsaNia.Quatatia.Park.Messages;
 using GalsaNia.Quatatia.User;
 using GalsaNia.Quatatia.ValueObjects;
@@ -83,6 +87,27 @@ namespace GalsaNia.Quatatia.Park
                         services.GetService<IBatchManager>(), services.GetService<IInstanceManager>()));
                 entities.Add(entity);
             }
+            foreach (var supplier in park.MaterialSuppliers)
+            {
+                var template = park.Templates[supplier.material_supplier_id];
+                var entity = CreateEntity(GameEntityTypeStone.MATERIAL_SUPPLIER, supplier, template);
+                entity.AddModule(new MaterialSupplierDataProvider(supplier, template));
+                entity.AddModule(new WorkingPlaceAssignmentModule(supplier.walking_employees));
+                entity.AddModule(new MaterialSupplierPlacableModule(entity, services.GetService<IInstanceManager>()));
+                entities.Add(entity);
+            }
+            foreach (var animal in park.Animals)
+            {
+                var entity = CreateEntity(GameEntityTypeStone.ANIMALS, animal, park.Templates[animal.animal_id]);
+                entity.AddModule(new AnimalDataProvider(animal, park.Templates[animal.animal_id]));
+                entities.Add(entity);
+            }
+            foreach (var pet in park.Pets)
+            {
+                var entity = CreateEntity(GameEntityTypeStone.Pets, pet, park.Templates[pet.pet_id]);
+                entity.AddModule(new ParkObjectDataProvider(pet, park.Templates[pet.pet_id]));
+                entities.Add(entity);
+            }
             EntityManager.AddEntities(entities, "GameObject");
             foreach (var entity in entities)
                 ((MeshRenderModule)entity.Renderer).Refresh();
@@ -97,7 +122,7 @@ namespace GalsaNia.Quatatia.Park
         /// An entity of the given kind with the template's footprint at the object's cell, rendered
         /// with the template's prefab.
         /// </summary>
-        private GameEntity CreateEntity(GameEntityType type, VOParkObject data, VOParkObjectTemplate template)
+        public GameEntity CreateEntity(GameEntityType type, VOParkObject data, VOParkObjectTemplate template)
         {
             var entity = new GameEntity();
             var spatial = new SpatialModule(entity);

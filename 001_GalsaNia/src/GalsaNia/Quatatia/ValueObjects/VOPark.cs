@@ -25,6 +25,15 @@ namespace GalsaNia.Quatatia.ValueObjects
         [JsonProperty("buildings")]
         public List<VOBuilding> Buildings = new List<VOBuilding>();
 
+        [JsonProperty("material_suppliers")]
+        public List<VOMaterialSupplier> MaterialSuppliers = new List<VOMaterialSupplier>();
+
+        [JsonProperty("animals")]
+        public List<VOAnimal> Animals = new List<VOAnimal>();
+
+        [JsonProperty("pets")]
+        public List<VOPet> Pets = new List<VOPet>();
+
         IEnumerable<string> IPark.UnlockedExtensions
         {
             get { return UnlockedExtensions; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GalsaNia.Quatatia.Modules.Mongo;
 using Newtonsoft.Json;
 
@@ -12,5 +13,11 @@ namespace GalsaNia.Quatatia.ValueObjects
         public MongoId id;
         public int width = 1;
         public int height = 1;
+
+        /// <summary>
+        /// Per evo level, the areas [x, y, width, height] the object may be placed in; null when
+        /// it may go anywhere.
+        /// </summary>
+        public Dictionary<int, List<int[]>> valid_placement_cells;
     }
 }

@@ -1,28 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
-using GalsaNia.Core.Baking;
-using GalsaNia.Core.Fsm;
 using GalsaNia.Core.Game;
 using GalsaNia.Core.Game.Entities;
 using GalsaNia.Core.Service;
-using GalsaNia.Quatatia.Logic;
 using GalsaNia.Quatatia.Modules.Animals.Park;
-using GalsaNia.Quatatia.Modules.AuxStats;
 using GalsaNia.Quatatia.Modules.Employees;
 using GalsaNia.Quatatia.Modules.EvoLevel;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Paths;
-using GalsaNia.Quatatia.Park.ConsumerExposure;
-using GalsaNia.Quatatia.Park.Constructions.Rewards.Commands;
-using GalsaNia.Quatatia.Park.Gates;
 using GalsaNia.Quatatia.Park.MaterialSupplier;
 using GalsaNia.Quatatia.Park.MaterialSupplier.Commands;
-using GalsaNia.Quatatia.Park.Paths.Components.Rendering;
-using GalsaNia.Quatatia.Shared;
-using UniExtensions;
-using UnityEngine;
 
 namespace GalsaNia.Quatatia.Park.Constructions
 {

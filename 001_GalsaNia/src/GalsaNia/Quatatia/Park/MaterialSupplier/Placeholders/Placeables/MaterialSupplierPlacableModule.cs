@@ -1,21 +1,10 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
-using GalsaNia.Core.Application;
-using GalsaNia.Core.Fsm;
 using GalsaNia.Core.Game;
 using GalsaNia.Core.Game.Entities;
 using GalsaNia.Core.Service;
-using GalsaNia.Core.Z.Service;
-using GalsaNia.Quatatia.Logic;
-using GalsaNia.Quatatia.Logic.Sound;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Paths;
-using GalsaNia.Quatatia.Park.Constructions;
-using GalsaNia.Quatatia.Park.MaterialSupplier.Commands;
-using GalsaNia.Quatatia.Shared;
-using UnityEngine;
 
 namespace GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables
 {
