@@ -4,12 +4,14 @@ using System.IO;
 using System.Linq;
 using Alvario.Stonies.Modules.TimeChallenge;
 using GalsaNia.Core.Application;
+using GalsaNia.Core.Game.Input;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Resources;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
 using GalsaNia.Core.WebServices;
 using GalsaNia.Quatatia.Modules.Commands;
+using GalsaNia.Quatatia.Modules.Construction;
 using GalsaNia.Quatatia.Modules.EvoLevel;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Products;
@@ -82,6 +84,8 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         services.RegisterService<IStoryTaskManager>(storyTaskManager);
         var timeChallengeManager = new TimeChallengeManager(bus, new TimeChallengeService(remote));
         services.RegisterService<ITimeChallengeManager>(timeChallengeManager);
+        services.RegisterService<IInputManager>(new InputManager());
+        services.RegisterService<IConstructionManager>(new ConstructionManager(parkManager, services.GetService<IInstanceManager>()));
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);

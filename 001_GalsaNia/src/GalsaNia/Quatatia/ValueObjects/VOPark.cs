@@ -32,6 +32,15 @@ namespace GalsaNia.Quatatia.ValueObjects
         [JsonProperty("cave")]
         public List<VODecoration> Cave = new List<VODecoration>();
 
+        [JsonProperty("material_suppliers")]
+        public List<VOMaterialSupplier> MaterialSuppliers = new List<VOMaterialSupplier>();
+
+        [JsonProperty("animals")]
+        public List<VOAnimal> Animals = new List<VOAnimal>();
+
+        [JsonProperty("pets")]
+        public List<VOPet> Pets = new List<VOPet>();
+
         IEnumerable<string> IPark.UnlockedExtensions
         {
             get { return UnlockedExtensions; }
