@@ -9,8 +9,12 @@ using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
 using GalsaNia.Core.WebServices;
 using GalsaNia.Quatatia.Modules.Commands;
+using GalsaNia.Quatatia.Modules.Employees;
+using GalsaNia.Quatatia.Modules.Employees.Effects;
 using GalsaNia.Quatatia.Modules.EvoLevel;
+using GalsaNia.Quatatia.Modules.Experience;
 using GalsaNia.Quatatia.Modules.Extension;
+using GalsaNia.Quatatia.Modules.Items.Equipment;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Tasks;
 using GalsaNia.Quatatia.Park;
@@ -74,12 +78,20 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         services.RegisterService<IInstanceManager>(new InstanceManager(new ParkInstance(true, parkManager)));
         var extensionManager = new ExtensionManager(bus, new ExtensionService(remote), productManager, taskFactory, paymentManager);
         services.RegisterService<IExtensionManager>(extensionManager);
+        var experienceLevelManager = new ExperienceLevelManager(bus, new ExperienceService(remote));
+        services.RegisterService<IExperienceLevelProvider>(experienceLevelManager);
+        var equipmentManager = new EquipmentManager(bus, new EquipmentService(remote));
+        services.RegisterService<IEquipmentManager>(equipmentManager);
+        var employeeEffectManager = new EmployeeEffectManager(bus, productManager, equipmentManager);
+        services.RegisterService<IEmployeeEffectManager>(employeeEffectManager);
+        services.RegisterService<IEmployeeManager>(new EmployeeManager());
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);
         manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
 
-        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager }
+        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager,
+            experienceLevelManager, equipmentManager, employeeEffectManager }
             .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
     }
 

@@ -58,6 +58,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The first active object in the scene with the name; "a/b" names b below a.</summary>
+        public static GameObject Find(string name)
+        {
+            var path = name.Split('/');
+            foreach (var go in Engine.Objects)
+            {
+                var t = go.transform;
+                var i = path.Length - 1;
+                for (; i >= 0 && t != null && t.gameObject._name == path[i]; i--) t = t._parent;
+                if (i < 0 && go.Alive && go.activeInHierarchy) return go;
+            }
+            return null;
+        }
+
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         /// <summary>Adds the component (and the ones it requires); it wakes at once when the object is active.</summary>

@@ -163,4 +163,31 @@ namespace UnityEngine
             normal = new Vector3(0, 0, -1), tangent = new Vector4(1, 0, 0, -1), color = new Color32(255, 255, 255, 255)
         };
     }
+
+    /// <summary>
+    /// A perspective camera looking along its forward axis. main is the first enabled camera in the
+    /// scene (the stand-in has no tags).
+    /// </summary>
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (var go in Engine.Objects)
+                    if (go.Alive && go.activeInHierarchy && go.GetComponent<Camera>() is Camera c && c.enabled) return c;
+                return null;
+            }
+        }
+
+        /// <summary>Pixels from the bottom left of the screen; z is the distance in front of the camera.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            var p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            var scale = Screen.height / 2f / (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            return new Vector3(Screen.width / 2f + p.x * scale / p.z, Screen.height / 2f + p.y * scale / p.z, p.z);
+        }
+    }
 }

@@ -15,6 +15,8 @@ namespace GalsaNia.Quatatia.Park
         public static readonly GameEntityType MATERIAL_SUPPLIER = new GameEntityTypeStone("material_supplier");
         public static readonly GameEntityType ANIMALS = new GameEntityTypeStone("animals");
         public static readonly GameEntityType Pets = new GameEntityTypeStone("pets");
+        public static readonly GameEntityType CREATURES = new GameEntityTypeStone("creatures");
+        public static readonly GameEntityType EMPLOYEES = new GameEntityTypeStone("employees");
 
         private GameEntityTypeStone(string type) : base(type)
         {

@@ -7,7 +7,12 @@ using GalsaNia.Core.Game.Entities.Modules;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
+using GalsaNia.Quatatia.Modules.Agents;
+using GalsaNia.Quatatia.Modules.Employees;
+using GalsaNia.Quatatia.Modules.Employees.Effects;
+using GalsaNia.Quatatia.Modules.Experience;
 using GalsaNia.Quatatia.Modules.Extension;
+using GalsaNia.Quatatia.Modules.Items.Equipment;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Quatatia.Modules.Paths;
@@ -52,7 +57,9 @@ namespace GalsaNia.Quatatia.Park
                 return new IInitializable[] {
                     services.GetService<IProductManager>(),
                     services.GetService<IExtensionManager>(),
-                    services.GetService<IUserManager>()
+                    services.GetService<IUserManager>(),
+                    services.GetService<IExperienceLevelProvider>(),
+                    services.GetService<IEquipmentManager>()
                 };
             }
         }
@@ -81,6 +88,25 @@ namespace GalsaNia.Quatatia.Park
                 if (building.extension_id != null)
                     entity.AddModule(new ExtensionBuildingDataProvider(entity, (MongoId)building.extension_id, building,
                         services.GetService<IBatchManager>(), services.GetService<IInstanceManager>()));
+                entities.Add(entity);
+            }
+            // Creatures and employees are actors; employees wear the equipment of their slots.
+            foreach (var creature in park.Creatures)
+            {
+                var entity = CreateEntity(GameEntityTypeStone.CREATURES, creature, park.Templates[creature.creature_id]);
+                entity.AddModule(new ParkObjectDataProvider(creature, park.Templates[creature.creature_id]));
+                entity.AddModule(new AgentModule(((MeshRenderModule)entity.Renderer).PrefabInstance, "Animations/" + creature.creature_id));
+                entity.AddModule(new ExperienceModule(creature.experience, _bus, services.GetService<IExperienceLevelProvider>()));
+                entities.Add(entity);
+            }
+            foreach (var employee in park.Employees)
+            {
+                foreach (var slot in employee.Inventory.Slots.Where(each => each.Equipment != null))
+                    slot.Equipment.Template = services.GetService<IEquipmentManager>().GetTemplate(slot.Equipment.ProductId);
+                var entity = CreateEntity(GameEntityTypeStone.EMPLOYEES, employee, park.Templates[employee.employee_id]);
+                entity.AddModule(new EmployeeDataProvider(employee, park.Templates[employee.employee_id]));
+                entity.AddModule(new AgentModule(((MeshRenderModule)entity.Renderer).PrefabInstance, "Animations/" + employee.employee_id));
+                entity.AddModule(new EmployeeEffectModule());
                 entities.Add(entity);
             }
             EntityManager.AddEntities(entities, "GameObject");

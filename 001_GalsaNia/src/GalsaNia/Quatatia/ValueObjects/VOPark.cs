@@ -25,6 +25,12 @@ namespace GalsaNia.Quatatia.ValueObjects
         [JsonProperty("buildings")]
         public List<VOBuilding> Buildings = new List<VOBuilding>();
 
+        [JsonProperty("creatures")]
+        public List<VOCreature> Creatures = new List<VOCreature>();
+
+        [JsonProperty("employees")]
+        public List<VOEmployee> Employees = new List<VOEmployee>();
+
         IEnumerable<string> IPark.UnlockedExtensions
         {
             get { return UnlockedExtensions; }

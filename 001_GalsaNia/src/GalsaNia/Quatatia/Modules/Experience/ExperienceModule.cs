@@ -4,7 +4,6 @@ using GalsaNia.Quatatia.Helper;
 using GalsaNia.Quatatia.Modules.Agents;
 using GalsaNia.Quatatia.Modules.Agents.Jobs;
 using GalsaNia.Quatatia.Modules.Effects;
-using GalsaNia.Quatatia.Modules.Effects.Interfaces;
 using GalsaNia.Quatatia.Modules.Effects.Messages;
 using GalsaNia.Quatatia.Modules.Experience.Messages;
 using System.Linq;

@@ -6,7 +6,6 @@ using GalsaNia.Quatatia.Modules.Employees.Effects.Exteinsions;
 using GalsaNia.Quatatia.Modules.Items.Equipment;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.ValueObjects.ExtensionData;
-using GalsaNia.Quatatia.ValueObjects.ItemTemplate.Payload;
 using Newtonsoft.Json.Linq;
 using GalsaNia.Core.Util;
 using UnityEngine;

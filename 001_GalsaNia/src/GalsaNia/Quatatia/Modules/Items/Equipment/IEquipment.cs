@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Modules.Items.Equipment
+{
+    public interface IEquipment
+    {
+        IEquipmentTemplate Template { get; }
+    }
+}

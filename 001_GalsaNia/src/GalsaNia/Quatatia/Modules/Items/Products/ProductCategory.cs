@@ -1,0 +1,7 @@
+namespace GalsaNia.Quatatia.Modules.Items.Products
+{
+    public enum ProductCategory
+    {
+        Clothing
+    }
+}

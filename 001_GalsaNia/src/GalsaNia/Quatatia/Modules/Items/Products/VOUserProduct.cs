@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.Modules.Items.Products
+{
+    /// <summary>
+    /// A product the player owns.
+    /// </summary>
+    public class VOUserProduct
+    {
+    }
+}
