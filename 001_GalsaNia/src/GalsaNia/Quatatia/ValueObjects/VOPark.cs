@@ -41,6 +41,12 @@ namespace GalsaNia.Quatatia.ValueObjects
         [JsonProperty("pets")]
         public List<VOPet> Pets = new List<VOPet>();
 
+        [JsonProperty("creatures")]
+        public List<VOCreature> Creatures = new List<VOCreature>();
+
+        [JsonProperty("employees")]
+        public List<VOEmployee> Employees = new List<VOEmployee>();
+
         IEnumerable<string> IPark.UnlockedExtensions
         {
             get { return UnlockedExtensions; }
