@@ -20,6 +20,7 @@ using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Equipment;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.StoryTasks;
+using GalsaNia.Quatatia.Modules.Settings;
 using GalsaNia.Quatatia.Modules.Tasks;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Payment;
@@ -97,13 +98,15 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         var employeeEffectManager = new EmployeeEffectManager(bus, productManager, equipmentManager);
         services.RegisterService<IEmployeeEffectManager>(employeeEffectManager);
         services.RegisterService<IEmployeeManager>(new EmployeeManager());
+        var settingsManager = new SettingsManager(bus, new SettingsService(remote));
+        services.RegisterService<ISettingsManager>(settingsManager);
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);
         manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
 
         _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager, storyTaskManager, timeChallengeManager,
-            experienceLevelManager, equipmentManager, employeeEffectManager }
+            experienceLevelManager, equipmentManager, employeeEffectManager, settingsManager }
             .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
     }
 
