@@ -12,5 +12,10 @@ namespace GalsaNia.Quatatia.Park
         {
             get { return (VOBuilding)base.Data; }
         }
+
+        public new VOBuildingTemplate Template
+        {
+            get { return (VOBuildingTemplate)base.Template; }
+        }
     }
 }

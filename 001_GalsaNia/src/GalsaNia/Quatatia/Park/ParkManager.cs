@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Alvario.Stonies.Modules.TimeChallenge;
 using GalsaNia.Core.Application;
 using GalsaNia.Core.Game;
 using GalsaNia.Core.Game.Entities;
@@ -7,10 +8,13 @@ using GalsaNia.Core.Game.Entities.Modules;
 using GalsaNia.Core.Messages;
 using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
+using GalsaNia.Quatatia.Modules.Decoration;
+using GalsaNia.Quatatia.Modules.EventBuildings;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Quatatia.Modules.Paths;
+using GalsaNia.Quatatia.Modules.Upgrades;
 using GalsaNia.Quatatia.Park.EntityModules;
 using GalsaNia.Quatatia.Park.Messages;
 using GalsaNia.Quatatia.User;
@@ -52,7 +56,8 @@ namespace GalsaNia.Quatatia.Park
                 return new IInitializable[] {
                     services.GetService<IProductManager>(),
                     services.GetService<IExtensionManager>(),
-                    services.GetService<IUserManager>()
+                    services.GetService<IUserManager>(),
+                    services.GetService<ITimeChallengeManager>()
                 };
             }
         }
@@ -81,6 +86,17 @@ namespace GalsaNia.Quatatia.Park
                 if (building.extension_id != null)
                     entity.AddModule(new ExtensionBuildingDataProvider(entity, (MongoId)building.extension_id, building,
                         services.GetService<IBatchManager>(), services.GetService<IInstanceManager>()));
+                entity.AddModule(new UpgradeModule(entity.GetModule<BuildingDataProvider>()));
+                if (building.EventBuildingSlot != null && !string.IsNullOrEmpty(building.EventBuildingSlot.event_id))
+                    entity.AddModule(new EventBuildingModule(_bus, entity));
+                if (building.next_birth_time != null)
+                    entity.AddModule(new BabyBirthModule(building));
+                entities.Add(entity);
+            }
+            foreach (var deco in park.TimeSkipDecorations)
+            {
+                var entity = CreateEntity(GameEntityTypeStone.DECORATIONS, deco, park.TimeSkipTemplates[deco.decoration_id]);
+                entity.AddModule(new TimeSkipDecoDataProvider(deco, park.TimeSkipTemplates[deco.decoration_id]));
                 entities.Add(entity);
             }
             EntityManager.AddEntities(entities, "GameObject");

@@ -21,7 +21,7 @@ namespace GalsaNia.Quatatia.ValueObjects
         public List<int[]> BlockedCells = new List<int[]>();
 
         [JsonProperty("templates")]
-        public Dictionary<string, VOParkObjectTemplate> Templates = new Dictionary<string, VOParkObjectTemplate>();
+        public Dictionary<string, VOBuildingTemplate> Templates = new Dictionary<string, VOBuildingTemplate>();
 
         [JsonProperty("buildings")]
         public List<VOBuilding> Buildings = new List<VOBuilding>();
@@ -31,6 +31,12 @@ namespace GalsaNia.Quatatia.ValueObjects
         /// </summary>
         [JsonProperty("cave")]
         public List<VODecoration> Cave = new List<VODecoration>();
+
+        [JsonProperty("timeskip_templates")]
+        public Dictionary<string, VOTimeSkipDecoTemplate> TimeSkipTemplates = new Dictionary<string, VOTimeSkipDecoTemplate>();
+
+        [JsonProperty("timeskip_decorations")]
+        public List<VODecoration> TimeSkipDecorations = new List<VODecoration>();
 
         IEnumerable<string> IPark.UnlockedExtensions
         {

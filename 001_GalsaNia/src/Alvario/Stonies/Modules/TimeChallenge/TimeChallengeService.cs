@@ -10,10 +10,12 @@ namespace Alvario.Stonies.Modules.TimeChallenge
     public class TimeChallengeService : BaseService
     {
         public UpJsonCall<List<VOTimeChallenge>> getTimeChallenges;
+        public UpJsonCall<List<VOTimeChallengeTemplate>> getTimeChallengeTemplates;
 
         public TimeChallengeService(IRemoteServices remoting) : base(remoting, "timechallenges")
         {
             getTimeChallenges = new UpJsonCall<List<VOTimeChallenge>>(this, "getTimeChallenges");
+            getTimeChallengeTemplates = new UpJsonCall<List<VOTimeChallengeTemplate>>(this, "getTimeChallengeTemplates");
         }
     }
 }

@@ -161,13 +161,13 @@ namespace GalsaNia.GameCore.UI.TimeSkip
 
         private void OnInputModeStarted(TimeSkipInputModeStartedMessage msg)
         {
+            Refresh();
             // While targeting, Deactivate replaces Activate, but only if a skip is still left.
             if (_deco.Data.times_used < _deco.Template.MaxSkips)
             {
                 ActivateButton.gameObject.SetActive(false);
                 DeActivateButton.gameObject.SetActive(true);
             }
-            Refresh();
         }
         
         private void OnInputModeEnded(TimeSkipInputModeEndedMessage msg)

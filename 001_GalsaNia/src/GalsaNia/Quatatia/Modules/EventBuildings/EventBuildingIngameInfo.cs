@@ -4,7 +4,6 @@ using GalsaNia.Quatatia.Modules.Info.Scripts;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Rewards;
 using GalsaNia.Quatatia.Modules.Rewards.Scripts;
-using GalsaNia.Quatatia.Modules.Upgrade;
 using GalsaNia.Quatatia.Modules.Upgrades;
 using GalsaNia.Quatatia.Park;
 using GalsaNia.Quatatia.Services;

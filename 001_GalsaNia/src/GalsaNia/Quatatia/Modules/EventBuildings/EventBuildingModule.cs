@@ -224,7 +224,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
           // A SparkleSpotComponent in the prefab marks where the sparkle goes; without one the
           // sparkle sits at the building's root.
           SparkleSpotComponent sparkleSpot = this._gameObject.transform.GetComponentInChildren<SparkleSpotComponent>();
-          _sparkleEffect = GameObject.Instantiate(Resources.Load<ParticleSystem>("Prefabs/Effects/SparkleEffect"));
+          _sparkleEffect = GameObject.Instantiate(UnityEngine.Resources.Load<ParticleSystem>("Prefabs/Effects/SparkleEffect"));
 
           if(sparkleSpot != null)
           {

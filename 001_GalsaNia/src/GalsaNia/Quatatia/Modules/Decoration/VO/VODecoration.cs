@@ -11,6 +11,7 @@ namespace GalsaNia.Quatatia.Modules.Decoration.VO
     /// </summary>
     public class VODecoration : VOParkObject
     {
+        public string decoration_id;
         public EpochTime next_charge_time { get; set; }
         public List<VOReward> next_rewards { get; set; }
         public int times_used { get; set; }

@@ -1,5 +1,4 @@
 using GalsaNia.Core.Messages;
-using Modules.Upgrades;
 using GalsaNia.Quatatia.Modules.Upgrades;
 using GalsaNia.Quatatia.Park;
 

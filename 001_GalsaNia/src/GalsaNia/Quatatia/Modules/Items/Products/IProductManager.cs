@@ -25,5 +25,15 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
         /// the amount; otherwise tells the player it is missing.
         /// </summary>
         void ValidatePremiumResource(string context, bool usesPremium, uint amount, Action onValidated);
+
+        /// <summary>
+        /// Whether the warehouse has room for the products on top of the amounts the player has.
+        /// </summary>
+        bool HasWarehouseSpace(List<ProductCount> products);
+
+        /// <summary>
+        /// Tells the player the warehouse is full.
+        /// </summary>
+        void ShowNoSpaceLeftMessage();
     }
 }

@@ -21,6 +21,7 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
         private readonly ProductService _service;
         private Dictionary<string, VOProductTemplate> _templates = new Dictionary<string, VOProductTemplate>();
         private Dictionary<string, int> _amounts = new Dictionary<string, int>();
+        private int _warehouseCapacity;
 
         public ProductManager(IMessageBus bus, ProductService service) : base(bus)
         {
@@ -45,6 +46,7 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
         {
             _templates = products.Templates.ToDictionary(each => (string)each.Id);
             _amounts = products.Amounts;
+            _warehouseCapacity = products.WarehouseCapacity;
             IsInitializedSelf = true;
         }
 
@@ -79,6 +81,20 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
                 onValidated();
             else
                 ShowNotEnoughPremium();
+        }
+
+        /// <summary>
+        /// The warehouse holds up to its capacity of each product.
+        /// </summary>
+        public bool HasWarehouseSpace(List<ProductCount> products)
+        {
+            return products.All(each => GetAmount((string)each.Product.Id) + each.Count <= _warehouseCapacity);
+        }
+
+        public void ShowNoSpaceLeftMessage()
+        {
+            _bus.Publish<ShowPopupMessage>(new ShowTextMessage(this,
+                Loca.Get("popup_warehouse_full_content"), Loca.Get("popup_warehouse_full_title"), "error"));
         }
 
         private void ShowNotEnoughPremium()

@@ -13,5 +13,11 @@ namespace GalsaNia.Quatatia.Modules.Items.Products
 
         [JsonProperty("amounts")]
         public Dictionary<string, int> Amounts = new Dictionary<string, int>();
+
+        /// <summary>
+        /// How much of each product the warehouse holds.
+        /// </summary>
+        [JsonProperty("warehouse_capacity")]
+        public int WarehouseCapacity;
     }
 }

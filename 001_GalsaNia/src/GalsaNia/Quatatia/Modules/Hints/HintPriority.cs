@@ -1,0 +1,9 @@
+namespace GalsaNia.Quatatia.Modules.Hints
+{
+    public enum HintPriority
+    {
+        Low,
+        Normal,
+        High
+    }
+}

@@ -1,0 +1,17 @@
+using GalsaNia.Core.Messages;
+
+namespace GalsaNia.Quatatia.Modules.Hints
+{
+    /// <summary>
+    /// Asks the hint layer to show a hint.
+    /// </summary>
+    public class ShowHintMessage : MessageBase
+    {
+        public ShowHintMessage(object sender, HintConfig config) : base(sender)
+        {
+            Config = config;
+        }
+
+        public HintConfig Config { get; private set; }
+    }
+}
