@@ -23,6 +23,7 @@ using GalsaNia.Quatatia.Modules.StoryTasks;
 using GalsaNia.Quatatia.Modules.Settings;
 using GalsaNia.Quatatia.Modules.Tasks;
 using GalsaNia.Quatatia.Park;
+using GalsaNia.Quatatia.Park.Simulation;
 using GalsaNia.Quatatia.Payment;
 using GalsaNia.Quatatia.User;
 using GalsaNia.Quatatia.WebServices.Batches;
@@ -100,6 +101,7 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         services.RegisterService<IEmployeeManager>(new EmployeeManager());
         var settingsManager = new SettingsManager(bus, new SettingsService(remote));
         services.RegisterService<ISettingsManager>(settingsManager);
+        AddUpdatable(new ParkSimulation(services.GetService<IInstanceManager>()));
 
         var manifestLoader = new ManifestLoader(new XmlGraphSerializerFactory());
         manifestLoader.AddLoader("extensions", extensionManager);

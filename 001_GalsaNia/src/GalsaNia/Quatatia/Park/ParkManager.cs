@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Alvario.Stonies.Modules.TimeChallenge;
 using GalsaNia.Core.Application;
 using GalsaNia.Core.Game;
 using GalsaNia.Core.Game.Entities;
@@ -9,14 +10,17 @@ using GalsaNia.Core.Service;
 using GalsaNia.Core.Utils;
 using GalsaNia.Quatatia.Modules.Agents;
 using GalsaNia.Quatatia.Modules.Animals.Park;
-using GalsaNia.Quatatia.Modules.Employees;
+using GalsaNia.Quatatia.Modules.Decoration;
 using GalsaNia.Quatatia.Modules.Employees.Effects;
+using GalsaNia.Quatatia.Modules.Employees;
+using GalsaNia.Quatatia.Modules.EventBuildings;
 using GalsaNia.Quatatia.Modules.Experience;
 using GalsaNia.Quatatia.Modules.Extension;
 using GalsaNia.Quatatia.Modules.Items.Equipment;
 using GalsaNia.Quatatia.Modules.Items.Products;
 using GalsaNia.Quatatia.Modules.Mongo;
 using GalsaNia.Quatatia.Modules.Paths;
+using GalsaNia.Quatatia.Modules.Upgrades;
 using GalsaNia.Quatatia.Park.EntityModules;
 using GalsaNia.Quatatia.Park.MaterialSupplier;
 using GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables;
@@ -62,7 +66,8 @@ namespace GalsaNia.Quatatia.Park
                     services.GetService<IExtensionManager>(),
                     services.GetService<IUserManager>(),
                     services.GetService<IExperienceLevelProvider>(),
-                    services.GetService<IEquipmentManager>()
+                    services.GetService<IEquipmentManager>(),
+                    services.GetService<ITimeChallengeManager>()
                 };
             }
         }
@@ -91,6 +96,17 @@ namespace GalsaNia.Quatatia.Park
                 if (building.extension_id != null)
                     entity.AddModule(new ExtensionBuildingDataProvider(entity, (MongoId)building.extension_id, building,
                         services.GetService<IBatchManager>(), services.GetService<IInstanceManager>()));
+                entity.AddModule(new UpgradeModule(entity.GetModule<BuildingDataProvider>()));
+                if (building.EventBuildingSlot != null && !string.IsNullOrEmpty(building.EventBuildingSlot.event_id))
+                    entity.AddModule(new EventBuildingModule(_bus, entity));
+                if (building.next_birth_time != null)
+                    entity.AddModule(new BabyBirthModule(building));
+                entities.Add(entity);
+            }
+            foreach (var deco in park.TimeSkipDecorations)
+            {
+                var entity = CreateEntity(GameEntityTypeStone.DECORATIONS, deco, park.TimeSkipTemplates[deco.decoration_id]);
+                entity.AddModule(new TimeSkipDecoDataProvider(deco, park.TimeSkipTemplates[deco.decoration_id]));
                 entities.Add(entity);
             }
             foreach (var supplier in park.MaterialSuppliers)

@@ -21,7 +21,7 @@ namespace GalsaNia.Quatatia.ValueObjects
         public List<int[]> BlockedCells = new List<int[]>();
 
         [JsonProperty("templates")]
-        public Dictionary<string, VOParkObjectTemplate> Templates = new Dictionary<string, VOParkObjectTemplate>();
+        public Dictionary<string, VOBuildingTemplate> Templates = new Dictionary<string, VOBuildingTemplate>();
 
         [JsonProperty("buildings")]
         public List<VOBuilding> Buildings = new List<VOBuilding>();
@@ -46,6 +46,12 @@ namespace GalsaNia.Quatatia.ValueObjects
 
         [JsonProperty("employees")]
         public List<VOEmployee> Employees = new List<VOEmployee>();
+
+        [JsonProperty("timeskip_templates")]
+        public Dictionary<string, VOTimeSkipDecoTemplate> TimeSkipTemplates = new Dictionary<string, VOTimeSkipDecoTemplate>();
+
+        [JsonProperty("timeskip_decorations")]
+        public List<VODecoration> TimeSkipDecorations = new List<VODecoration>();
 
         IEnumerable<string> IPark.UnlockedExtensions
         {
