@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -23,8 +24,9 @@ namespace GalsaNia.Tests.Game
     public class GameRig : IDisposable
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "galsania-game-" + Guid.NewGuid().ToString("N"));
-        public readonly List<string> Log = new List<string>();
-        public readonly StringWriter ServerLog = new StringWriter();
+        public readonly ConcurrentQueue<string> Log = new ConcurrentQueue<string>();
+        private readonly StringWriter _serverLog = new StringWriter();
+        private readonly TextWriter _serverWriter;
         private readonly StandInServer _server;
         private GameObject _game;
 
@@ -43,9 +45,18 @@ namespace GalsaNia.Tests.Game
             File.WriteAllText(Path.Combine(Folder, "config.xml"), File.ReadAllText(Path.Combine(baseDir, "config.xml"))
                 .Replace("127.0.0.1:8080", "127.0.0.1:" + port).Replace("maxRetries=\"3\"", "maxRetries=\"0\""));
 
-            _server = new StandInServer(port, Path.Combine(Folder, "data"), ServerLog);
+            _serverWriter = TextWriter.Synchronized(_serverLog);
+            _server = new StandInServer(port, Path.Combine(Folder, "data"), _serverWriter);
             _server.Start();
             Application.logMessageReceived += OnLog;
+        }
+
+        /// <summary>
+        /// What the server has logged so far: each call with its body and reply.
+        /// </summary>
+        public string ServerLog
+        {
+            get { lock (_serverWriter) return _serverLog.ToString(); }
         }
 
         public void Data(string method, string json)
@@ -81,7 +92,7 @@ namespace GalsaNia.Tests.Game
         /// </summary>
         public bool Called(string method)
         {
-            return RunUntil(() => ServerLog.ToString().Contains(method));
+            return RunUntil(() => ServerLog.Contains(method));
         }
 
         /// <summary>
@@ -119,7 +130,7 @@ namespace GalsaNia.Tests.Game
 
         private void OnLog(string text, string stackTrace, LogType type)
         {
-            lock (Log) Log.Add(type + ": " + text);
+            Log.Enqueue(type + ": " + text);
         }
 
         public void Dispose()

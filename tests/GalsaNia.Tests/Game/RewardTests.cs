@@ -147,7 +147,7 @@ namespace GalsaNia.Tests.Game
                 var own = game.Service<IInstanceManager>().Own.EntityManager.GetEntities().ToList();
                 Assert.All(new[] { building.Owner, construction.Owner, deco.Owner }, each => Assert.Contains(each, own));
                 Assert.True(game.RunUntil(() => deco.Data.next_rewards != null));
-                var log = game.ServerLog.ToString();
+                var log = game.ServerLog;
                 Assert.Contains("\"method\":\"createRewardBuilding\",\"params\":[{\"prototype_id\":\"building_shrine\",\"cell_x\":105,\"cell_y\":112,\"rotation\":0.0,\"scale\":1.0,\"forced_id\":\"" + building.Data.id + "\",\"production_slot_ids\":[\"s1\"]}]", log);
                 Assert.Contains("\"method\":\"createRewardConstruction\",\"params\":[{\"prototype_id\":\"construction_hut\",\"cell_x\":108,\"cell_y\":113,", log);
                 Assert.Contains("\"method\":\"createRewardDecoration\",\"params\":[{\"prototype_id\":\"deco_tree\",\"cell_x\":111,\"cell_y\":112,", log);

@@ -70,7 +70,7 @@ namespace GalsaNia.Tests.Game
                 Assert.True(settings.Settings.PlayReminder7Enabled);
                 Assert.Same(settings.Settings, changed.Single().Settings);
                 Assert.True(game.Called("saveSettings"));
-                Assert.Contains("\"settings\":{\"sound_enabled\":false", game.ServerLog.ToString());
+                Assert.Contains("\"settings\":{\"sound_enabled\":false", game.ServerLog);
                 UnityEngine.Object.Destroy(popup.gameObject);
             }
         }
