@@ -52,6 +52,7 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
     private readonly List<IUpdatable> _updatables = new List<IUpdatable>();
     private readonly List<IInitializable> _starting = new List<IInitializable>();
     private readonly List<IInitializable> _initialising = new List<IInitializable>();
+    private IInitializable[] _services = new IInitializable[0];
     private MessageQueue _queue;
 
     void Start()
@@ -107,8 +108,9 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
         manifestLoader.AddLoader("extensions", extensionManager);
         manifestLoader.LoadManifest(File.ReadAllText(Path.Combine(DataFolder, "definitions.xml")));
 
-        _starting.AddRange(new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager, storyTaskManager, timeChallengeManager,
-            experienceLevelManager, equipmentManager, employeeEffectManager, settingsManager }
+        _services = new IInitializable[] { evoLevelManager, userManager, productManager, parkManager, extensionManager, storyTaskManager, timeChallengeManager,
+            experienceLevelManager, equipmentManager, employeeEffectManager, settingsManager };
+        _starting.AddRange(_services
             .OrderByDescending(each => each.Priority).ThenByDescending(each => each.PriorityNum));
     }
 
@@ -134,6 +136,8 @@ public class Bootstrap : MonoBehaviour, IUpdater, ICoroutineStarter
 
     void OnDestroy()
     {
+        foreach (var service in _services)
+            service.DeInitialize();
         Logger.LoggingMessage -= OnLoggingMessage;
         if (_queue != null)
             _queue.Reset();

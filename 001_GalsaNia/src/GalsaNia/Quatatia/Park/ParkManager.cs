@@ -91,12 +91,13 @@ namespace GalsaNia.Quatatia.Park
             foreach (var building in park.Buildings)
             {
                 var entity = CreateEntity(GameEntityTypeStone.BUILDINGS, building, park.Templates[building.building_id]);
-                entity.AddModule(new BuildingDataProvider(building, park.Templates[building.building_id]));
+                var provider = new BuildingDataProvider(building, park.Templates[building.building_id]);
+                entity.AddModule(provider);
                 entity.AddModule(new AnimationModule());
                 if (building.extension_id != null)
                     entity.AddModule(new ExtensionBuildingDataProvider(entity, (MongoId)building.extension_id, building,
                         services.GetService<IBatchManager>(), services.GetService<IInstanceManager>()));
-                entity.AddModule(new UpgradeModule(entity.GetModule<BuildingDataProvider>()));
+                entity.AddModule(new UpgradeModule(provider));
                 if (building.EventBuildingSlot != null && !string.IsNullOrEmpty(building.EventBuildingSlot.event_id))
                     entity.AddModule(new EventBuildingModule(_bus, entity));
                 if (building.next_birth_time != null)

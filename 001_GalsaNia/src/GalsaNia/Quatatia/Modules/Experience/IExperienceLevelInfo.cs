@@ -8,6 +8,5 @@ namespace GalsaNia.Quatatia.Modules.Experience
     uint Level { get; }
     ulong Experience { get; }
     uint ExperiencePoints { get; }
-    uint LifePhase { get; }
   }
 }

@@ -18,8 +18,5 @@ namespace GalsaNia.Quatatia.Modules.Extension
         bool HasUserExtension(string extensionId);
         void ExtendPark(ExtensionBuildingDataProvider extensionProvider);
         Rectangle2D GetAccessibleBounds(int x, int y);
-        IEnumerable<VOMaterialSupplierRespawnInfo> GetMaterialSupplierRespawnInfos();
-        IEnumerable<VOMaterialSupplierRespawnInfo> GetMaterialSupplierRespawnInfosForUser();
-        bool HasPlayingUserExtension(string extensionId);
     }
 }
