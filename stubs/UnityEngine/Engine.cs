@@ -72,9 +72,9 @@ namespace UnityEngine
             if (!c._awoken)
             {
                 c._awoken = true;
-                c.OnAwake();
                 Send(c, "Awake");
             }
+            c.OnActivated();
             if (!(c is Behaviour b) || b.enabled) Send(c, "OnEnable");
         }
 

@@ -124,7 +124,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
 
-        internal virtual void OnAwake() { }
+        /// <summary>Called on every activation (the first one included), before OnEnable.</summary>
+        internal virtual void OnActivated() { }
         internal virtual void Tick(float deltaTime) { }
     }
 

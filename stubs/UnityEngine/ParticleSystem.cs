@@ -86,7 +86,8 @@ namespace UnityEngine
             return n;
         }
 
-        internal override void OnAwake() { if (m_PlayOnAwake) Play(false); }
+        // Like Unity, a play-on-awake system plays again each time its object is activated.
+        internal override void OnActivated() { if (m_PlayOnAwake) Play(false); }
         internal override void Tick(float deltaTime) { if (!_paused) Step(deltaTime); }
 
         void Step(float dt)

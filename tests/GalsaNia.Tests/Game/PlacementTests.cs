@@ -97,16 +97,17 @@ namespace GalsaNia.Tests.Game
         }
 
         [Fact]
-        public void StartPositionTriesMinusXAfterPlusXAndAvoidsOnlyCompletedBuildings()
+        public void StartPositionTriesMinusXAfterPlusXAndAvoidsPlacedBuildingsOnly()
         {
             using (var game = new GameRig())
             {
                 game.StartPark();
                 Assert.Equal(At(118, 108), StartAt(game, 119, 108));
-                Assert.Equal(At(104, 104), StartAt(game, 104, 104));
-
-                game.Entity("b3").CurrentState = GameEntityState.COMPLETED;
                 Assert.Equal(At(106, 104), StartAt(game, 104, 104));
+
+                Assert.Equal(At(111, 100), StartAt(game, 111, 100));
+                Commit(game);
+                Assert.Equal(At(113, 100), StartAt(game, 111, 100));
             }
         }
 

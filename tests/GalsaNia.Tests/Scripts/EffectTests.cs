@@ -35,6 +35,13 @@ namespace GalsaNia.Tests.Scripts
             Assert.True(destroyed == null);
             Assert.False(pooled == null);
             Assert.False(pooled.activeSelf);
+
+            // Re-activated from the pool, the system plays again and dies again before it is deactivated.
+            pooled.SetActive(true);
+            Run(3, 0.25f);
+            Assert.True(pooled.activeSelf);
+            Run(1, 0.25f);
+            Assert.False(pooled.activeSelf);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ namespace GalsaNia.Core.Game.Entities
 	{
 		Undefined,
 		Visible,
-		COMPLETED
+		/// <summary>A placed, finished entity: the same state as Visible, under the name the start-position rule reads.</summary>
+		COMPLETED = Visible
 	}
 }
