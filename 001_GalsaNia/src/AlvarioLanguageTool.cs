@@ -152,20 +152,22 @@ public class AlvarioLanguageTool : MonoBehaviour
     public static string systemLanguage { get { return GetSystemLanguage(); } }
     
     /// <summary>
-    /// Returns the upper-case first two characters of the first code whose name matches without
-    /// regard to case, so "german" gives "DE". An unknown name gives "EN", and a null name throws.
+    /// Returns the upper-case first two characters of the language part of the first code whose
+    /// name matches without regard to case, so "german" gives "DE" and "serbian" "SR". An unknown
+    /// name gives "EN", and a null name throws.
     /// </summary>
     public static string GetCodeByLanguage(string language)
     {
         foreach (string code in languages.Keys)
             if (languages[code].ToLower().Equals(language.ToLower()))
-                return code.Substring(0, 2).ToUpper();
+                return LanguagePart(code).Substring(0, 2).ToUpper();
         return "EN";
     }
 
     /// <summary>
     /// A longer code is cut to its first two characters, so "de-DE" becomes "de". The prefix scan
-    /// below then returns the first key starting with it, so "fr" gives "French".
+    /// below then returns the first key whose language part starts with it, so "fr" gives "French"
+    /// and "lt" "Lithuanian".
     /// </summary>
     public static string GetLanguageByCode(string code)
     {
@@ -177,11 +179,21 @@ public class AlvarioLanguageTool : MonoBehaviour
 
         // if Android Language code check resutl
         foreach (string lang in languages.Keys)
-            if (lang.ToLower().Equals(code.ToLower()) || lang.ToLower().StartsWith(code.ToLower()))
+            if (LanguagePart(lang).Equals(code.ToLower()) || LanguagePart(lang).StartsWith(code.ToLower()))
                 return languages[lang];
         // A code that matches no key falls back to English, the same default GetCodeByLanguage
         // uses.
         return "English";
+    }
+
+    /// <summary>
+    /// The language part of a key: script-variant keys such as "lt-az-az" (Latin Azeri) carry it
+    /// in the middle, the others first.
+    /// </summary>
+    private static string LanguagePart(string code)
+    {
+        var parts = code.Split('-');
+        return parts[parts.Length - 2];
     }
     
     #region Android Code

@@ -21,6 +21,7 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
         public void Invoke(T0 arg0) { foreach (var l in _listeners.ToArray()) l(arg0); }
     }
 }

@@ -167,8 +167,20 @@ namespace GalsaNia.Tests.Game
                 Assert.Same(ads, started.Single());
                 ads.WatchedVideo();
                 Assert.Equal("1/2", button.TxtCounter.text);
+                var other = new UserAdInfos { MaxVideos = 5, VideosLeft = 5 };
+                button.SetData(other, _bus);
                 ads.WatchedVideo();
+                Assert.Equal("0/5", button.TxtCounter.text);
+                other.VideosLeft = 1;
+                other.WatchedVideo();
                 Assert.Empty(Buttons());
+                _bus.Publish(new AddPendingRewardMessage(this, Reward("stone"), null));
+                Assert.Equal(1, _scroll.verticalScrollbar.numberOfSteps);
+
+                Object.Destroy(_column.gameObject);
+                Assert.Single(Buttons());
+                _bus.Publish(new AddPendingRewardMessage(this, Reward("wood"), null));
+                Assert.Single(Buttons());
             }
         }
 

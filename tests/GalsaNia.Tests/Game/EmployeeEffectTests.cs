@@ -45,6 +45,11 @@ namespace GalsaNia.Tests.Game
 
                 effects.UnEquip(data, equipment, tunic);
                 Assert.Equal("2 0 oxoxx 1", state());
+
+                // The third tunic finds no locked slot, so taking all three off relocks two.
+                for (var i = 0; i < 6; i++)
+                    if (i < 3) effects.Equip(data, equipment, tunic); else effects.UnEquip(data, equipment, tunic);
+                Assert.Equal("2 0 oxoxx 1", state());
             }
         }
 

@@ -153,6 +153,20 @@ namespace GalsaNia.Tests.Game
         }
 
         [Fact]
+        public void BuildingSparklesOnceItsEventEndsAfterLoading()
+        {
+            using (var game = new GameRig())
+            {
+                game.Data("getTimeChallenges", "[{\"event_id\":\"event_spring\",\"state\":\"Running\",\"remaining_time\":2}]");
+                game.StartPark();
+                var tree = game.Entity("ev2");
+                tree.GetModule<BuildingDataProvider>().Data.EventBuildingSlot.next_charge_time = EpochTime.FromDelta(-1);
+                Assert.False(tree.GetModule<EventBuildingModule>().Collectable);
+                Assert.True(game.RunUntil(() => Sparkle(tree) != null && Sparkle(tree).activeSelf));
+            }
+        }
+
+        [Fact]
         public void ClicksOpenNoPanelWhileAnUpgradeRunsOrInAForeignParkAndRewardsRefreshOnUpgradeChange()
         {
             using (var game = new GameRig())

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using GalsaNia.Core.Resources;
 using GalsaNia.Core.Game.Input;
 using GalsaNia.Quatatia.Modules.Effects;
 using GalsaNia.Quatatia.Modules.Effects.Messages;
@@ -55,6 +56,22 @@ namespace GalsaNia.Tests.Game
                 Assert.Equal(5, game.Service<IProductManager>().GetAmount("stone"));
                 Assert.Equal("free", game.Entity("b1").Renderer.State);
                 Assert.True(game.Called("extendPark"));
+            }
+        }
+
+        [Fact]
+        public void DefinitionsLoadedBeforeTheServerListLeaveTheServiceUninitialised()
+        {
+            using (var game = new GameRig())
+            {
+                game.Data("getExtensions", null);
+                game.Start();
+                Assert.True(game.Called("getExtensions"));
+                var extensions = (ExtensionManager)game.Service<IExtensionManager>();
+                var loader = new ManifestLoader(new XmlGraphSerializerFactory());
+                loader.AddLoader("extensions", extensions);
+                loader.LoadManifest("<manifest><extensions/></manifest>");
+                Assert.False(extensions.IsInitialized);
             }
         }
 

@@ -162,6 +162,12 @@ namespace GalsaNia.Tests.Game
                 Assert.Equal("110,103 110,104", Invalid(bridge, out reasons));
                 Assert.Equal(NotPlacableReason.OutsideArea, reasons.Single());
                 Assert.Equal(48, bridge.GetModule<IPlacableModule>().GetValidAreaCells().Count());
+
+                s4.Owner.Spatial.MoveTo(At(108, 106));
+                Place(game, "construction_bridge").StartPosition = At(108, 105);
+                Commit(game);
+                // The bridge's area holds (108,104), the nearest free spot for the last wood supplier.
+                Assert.Equal(new[] { 108, 104 }, new[] { s4.Data.cell_x, s4.Data.cell_y });
             }
         }
 

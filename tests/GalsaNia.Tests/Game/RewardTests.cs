@@ -99,7 +99,10 @@ namespace GalsaNia.Tests.Game
             }
             var boost = Read<VOReward>("{'type':'Boost','params':{'boost_type':'speed','factor':'0.5'}}");
             Assert.Equal("icons/boosts/speed", boost.IconSprite.name);
-            Assert.Equal("reward_boost_speed", boost.DescriptionTranslation);
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal("+50% speed", boost.DescriptionTranslation); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         }
 
         [Fact]

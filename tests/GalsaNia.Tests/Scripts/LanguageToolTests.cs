@@ -14,6 +14,9 @@ namespace GalsaNia.Tests.Scripts
             Assert.Equal("German", AlvarioLanguageTool.GetLanguageByCode("de-DE"));
             Assert.Equal("French", AlvarioLanguageTool.GetLanguageByCode("fr"));
             Assert.Equal("English", AlvarioLanguageTool.GetLanguageByCode("xx"));
+            // Script-variant keys ("lt-az-az") count by their language part.
+            Assert.Equal("Lithuanian", AlvarioLanguageTool.GetLanguageByCode("lt"));
+            Assert.Equal("SR", AlvarioLanguageTool.GetCodeByLanguage("Serbian"));
         }
 
         [Fact]

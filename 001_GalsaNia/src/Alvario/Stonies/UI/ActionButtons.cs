@@ -43,27 +43,36 @@ namespace Alvario.Stonies.UI
 
         private IMessageBus _bus;
         private List<ActionButton> _buttons;
+        private readonly List<MessageSubscriptionToken> _subscriptions = new List<MessageSubscriptionToken>();
 
         protected void Awake()
         {
             _buttons = new List<ActionButton>();
             _bus = ServiceLocator.Instance.GetService<IMessageBus>();
-            _bus.Subscribe<AddTimeChallengeMessage>(OnAddTimeChallenge);
-            _bus.Subscribe<AddStarterpackMessage>(OnAddStarterpack);
-            _bus.Subscribe<DestroyButtonMessage>(OnDestroyButton);
-            _bus.Subscribe<DestroyPendingRewardMessage>(OnDestroyPendingRewardButton);
-            _bus.Subscribe<AddPendingRewardMessage>(OnAddPendingReward);
-            _bus.Subscribe<TerminateGameMessage>(OnTerminateGame);
-            _bus.Subscribe<OnSubmitPendingRewardMessage>(OnGrantPendingReward);
-            _bus.Subscribe<AddFirstPaymentItemsMessage>(OnAddFirstPaymentItem);
-            _bus.Subscribe<ShowPrimeDayOfferButtonMessage>(OnShowPrimeDayOfferButton);
-            _bus.Subscribe<AddAdVideoButtonMessage>(OnAddAdVideoButton);
+            _subscriptions.Add(_bus.Subscribe<AddTimeChallengeMessage>(OnAddTimeChallenge));
+            _subscriptions.Add(_bus.Subscribe<AddStarterpackMessage>(OnAddStarterpack));
+            _subscriptions.Add(_bus.Subscribe<DestroyButtonMessage>(OnDestroyButton));
+            _subscriptions.Add(_bus.Subscribe<DestroyPendingRewardMessage>(OnDestroyPendingRewardButton));
+            _subscriptions.Add(_bus.Subscribe<AddPendingRewardMessage>(OnAddPendingReward));
+            _subscriptions.Add(_bus.Subscribe<TerminateGameMessage>(OnTerminateGame));
+            _subscriptions.Add(_bus.Subscribe<OnSubmitPendingRewardMessage>(OnGrantPendingReward));
+            _subscriptions.Add(_bus.Subscribe<AddFirstPaymentItemsMessage>(OnAddFirstPaymentItem));
+            _subscriptions.Add(_bus.Subscribe<ShowPrimeDayOfferButtonMessage>(OnShowPrimeDayOfferButton));
+            _subscriptions.Add(_bus.Subscribe<AddAdVideoButtonMessage>(OnAddAdVideoButton));
+        }
+
+        // The bus outlives the column, so its handlers leave with it.
+        protected void OnDestroy()
+        {
+            foreach (var token in _subscriptions)
+                token.Dispose();
         }
 
         private void OnAddAdVideoButton(AddAdVideoButtonMessage addAdVideoButtonMessage)
         {
             var dataButton = Instantiate(BtnAdVideoButton, SclButtons.content, false);
             dataButton.OnClick += addAdVideoButtonMessage.OnClick;
+            dataButton.OnDestroy += OnButtonDestroyed;
             dataButton.SetData(addAdVideoButtonMessage.Data, _bus);
             _buttons.Add(dataButton);
             UpdateAll();
@@ -81,8 +90,8 @@ namespace Alvario.Stonies.UI
             var button = Instantiate(BtnTimeChallengePrefab, SclButtons.content, false);
             button.SetData(timeChallenge, _bus);
             button.OnClick += del;
-            // Only time-challenge buttons report their own destruction back to remove themselves
-            // from the list.
+            // Time-challenge and ad-video buttons report their own destruction back to remove
+            // themselves from the list.
             button.OnDestroy += OnButtonDestroyed;
             _buttons.Add(button);
             UpdateAll();
@@ -138,13 +147,14 @@ namespace Alvario.Stonies.UI
         }
 
         /// <summary>
-        /// The scroll view is enabled only when there are more than four children. Example: five
-        /// buttons make it scrollable.
+        /// The scroll view is enabled only when there are more than four buttons. Example: five
+        /// buttons make it scrollable. The list counts, not the children: a destroyed button stays
+        /// a child until the end of the frame.
         /// </summary>
         protected void UpdateAll()
         {
-            SclButtons.verticalScrollbar.numberOfSteps = SclButtons.content.transform.childCount;
-            SclButtons.enabled = SclButtons.content.transform.childCount > 4;
+            SclButtons.verticalScrollbar.numberOfSteps = _buttons.Count;
+            SclButtons.enabled = _buttons.Count > 4;
             // Sibling order follows the sorted list, so priority decides the visual order.
             _buttons.Sort();
             for (var i = 0; i < _buttons.Count; i++)

@@ -33,24 +33,36 @@ namespace GameCore.UI.Various
 
         public override void SetData(UserAdInfos data, IMessageBus messageBus)
         {
+            // The data outlives the button, so the button stops listening to data it drops.
+            if (Data != null)
+                Data.EventWatchedVideo -= OnWatchedVideo;
             base.SetData(data, messageBus);
 
+            data.EventWatchedVideo += OnWatchedVideo;
+            TxtCounter.text = (data.MaxVideos - data.VideosLeft).ToString() + '/' + data.MaxVideos;
+        }
+
+        private void OnWatchedVideo(int videosLeft)
+        {
+            // A button destroyed from outside compares equal to null; it stops listening then.
+            if (this == null)
+            {
+                Data.EventWatchedVideo -= OnWatchedVideo;
+                return;
+            }
             // When videosLeft reaches zero, the column is notified before the object is destroyed
             // so the list drops it.
-            data.EventWatchedVideo += videosLeft =>
-                                      {
-                                          if (videosLeft <= 0)
-                                          {
-                                              if (OnDestroy != null)
-                                                  OnDestroy(this);
-                                              Destroy(gameObject);
-                                              return;
-                                          }
-                                          // Counter shows watched out of max. Example: MaxVideos 5
-                                          // with 2 left reads 3/5.
-                                          TxtCounter.text = (data.MaxVideos - videosLeft).ToString() + '/' + data.MaxVideos;
-                                      };
-            TxtCounter.text = (data.MaxVideos - data.VideosLeft).ToString() + '/' + data.MaxVideos;
+            if (videosLeft <= 0)
+            {
+                Data.EventWatchedVideo -= OnWatchedVideo;
+                if (OnDestroy != null)
+                    OnDestroy(this);
+                Destroy(gameObject);
+                return;
+            }
+            // Counter shows watched out of max. Example: MaxVideos 5
+            // with 2 left reads 3/5.
+            TxtCounter.text = (Data.MaxVideos - videosLeft).ToString() + '/' + Data.MaxVideos;
         }
 
         public override event Action<UserAdInfos> OnClick;

@@ -69,6 +69,10 @@ namespace Alvario.Stonies.Modules.Settings
 
         private void RefreshSettings()
         {
+            // A reopened popup still has its listeners from the last time; they are taken off
+            // first, so each is added once.
+            ToggleHighGraphics.onValueChanged.RemoveListener(OnToggleHighGraphics);
+            ToggleFullscreen.onValueChanged.RemoveListener(OnToggleFullscreen);
             ToggleSound.isOn = Data.Settings.SoundEnabled;
             ToggleIngameInfo.isOn = Data.Settings.ShowIngameInfos;
             ToggleHighGraphics.isOn = Data.Settings.HighGraphicsEnabled;
@@ -78,8 +82,6 @@ namespace Alvario.Stonies.Modules.Settings
             // Set before the listeners are attached so loading values does not trigger the
             // graphics and fullscreen handlers.
             ToggleFullscreen.isOn = PlayerPrefs.GetInt("fullscreen_enabled") == 1 ? true : false;
-            // Listeners are added on every ProcessData, so reopening the same instance stacks
-            // duplicate handlers.
             ToggleHighGraphics.onValueChanged.AddListener(OnToggleHighGraphics);
             ToggleFullscreen.onValueChanged.AddListener(OnToggleFullscreen);
         }

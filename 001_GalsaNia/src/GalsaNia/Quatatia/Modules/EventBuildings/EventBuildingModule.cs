@@ -39,6 +39,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
 
     public EventBuildingModule(IMessageBus messageBus, GameEntity entity)
     {
+      InstanceCount++;
       this._messageBus = messageBus;
       this._buildingData = entity.GetModule<BuildingDataProvider>();
 
@@ -116,8 +117,8 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
       {
         if(_eventTemplate == null) return false;
         if(_challenge == null) return false;
-        // Recomputed on every read because the remaining time shrinks continuously; the cached
-        // field feeds Collectable.
+        // Recomputed on every read because the remaining time shrinks continuously; Collectable
+        // reads it here.
         _isEventRunning = _challenge.Data.RemainingTime - (Time.realtimeSinceStartup - _challenge.Data.TimeOfCreation) > 0f ? true : false;
         return _isEventRunning;
       }
@@ -192,9 +193,8 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
 
     public bool Collectable
     {
-      // Collectable only when no event runs and the charge time has passed; it uses the cached
-      // running flag, not IsEventRunning.
-      get { return !this._isEventRunning && this._buildingData.Data.EventBuildingSlot != null && this._buildingData.Data.EventBuildingSlot.next_charge_time != null
+      // Collectable only when no event runs and the charge time has passed.
+      get { return !this.IsEventRunning && this._buildingData.Data.EventBuildingSlot != null && this._buildingData.Data.EventBuildingSlot.next_charge_time != null
         && this._buildingData.Data.EventBuildingSlot.next_charge_time.GetRemainingSeconds() <= 0; }
     }
 

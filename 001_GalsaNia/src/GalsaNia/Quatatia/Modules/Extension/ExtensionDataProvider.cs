@@ -339,13 +339,12 @@ namespace GalsaNia.Quatatia.Modules.Extension
 		public int Width { get; private set; }
 		public int Height { get; private set; }
 		/// <summary>
-		/// Both edges count as inside: with X=10 and Width=5 it matches x from 10 to 15, one cell
-		/// more than UnlockArea marks.
+		/// The cells UnlockArea marks: with X=10 and Width=5 it matches x from 10 to 14.
 		/// </summary>
 		public bool Contains(int x, int y)
 		{
-			return Position.X <= x && Position.X + Width >= x &&
-				Position.Y <= y && Position.Y + Height >= y;
+			return Position.X <= x && Position.X + Width > x &&
+				Position.Y <= y && Position.Y + Height > y;
 		}
 	}
 }

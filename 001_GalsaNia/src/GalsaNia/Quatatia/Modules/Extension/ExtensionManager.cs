@@ -41,6 +41,8 @@ namespace GalsaNia.Quatatia.Modules.Extension
 
 		private List<ExtensionDef> _definitions;
 		private List<VOParkExtension> _extensions;
+		// The empty list set up in InitializeSelf is no server answer; only getExtensions sets this.
+		private bool _extensionsReceived;
 
 		private ExtensionService _extensionService;
 		private IProductManager _productManager;
@@ -213,6 +215,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 			_extensions = response
 				.OrderBy(e => e.EvoLevel)
 				.ToList();
+			_extensionsReceived = true;
 
 			_extensions.ForEach(c =>
 			{
@@ -253,7 +256,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 				_definitions.Add(def);
 			}
 
-			if (!IsInitialized && _extensions != null)
+			if (!IsInitialized && _extensionsReceived)
 				IsInitializedSelf = true;
 		}
 

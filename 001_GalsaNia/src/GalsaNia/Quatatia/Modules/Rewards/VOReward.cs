@@ -194,9 +194,8 @@ namespace GalsaNia.Quatatia.Modules.Rewards
                             return Loca.Get("reward_product_description",  "amount", Params["amount"], "product", productTemplate.Translation) + "\n" + productTemplate.DescriptionTranslation;
                         }
                     case RewardType.Boost:
-                        // Factor is parsed with the current culture, so "0.5" shows as "50" only
-                        // where '.' is the decimal separator.
-                        return Loca.Get("reward_boost_" + Params["boost_type"], "factor", (float.Parse(Params["factor"]) * 100).ToString());
+                        // The server writes the factor with a '.', whatever the device's culture.
+                        return Loca.Get("reward_boost_" + Params["boost_type"], "factor", (float.Parse(Params["factor"], System.Globalization.CultureInfo.InvariantCulture) * 100).ToString());
 
                     default:
                         return "reward description missing";

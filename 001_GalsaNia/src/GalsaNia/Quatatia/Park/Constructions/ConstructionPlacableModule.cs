@@ -269,8 +269,8 @@ namespace GalsaNia.Quatatia.Park.Constructions
 		}
 
 		/// <summary>
-		/// True when a cell in bounds is statically blocked, locked, under a visible blocking
-		/// entity or under a supplier being worked. With ignoreUnusedSuppliers false, any supplier
+		/// True when a cell in bounds is outside the restricted area, statically blocked, locked,
+		/// under a visible blocking entity or under a supplier being worked. With ignoreUnusedSuppliers false, any supplier
 		/// also blocks.
 		/// </summary>
 		private bool IsBlocked(Rectangle2D bounds, IExtensionManager extensionManager, bool ignoreUnusedSuppliers = true)
@@ -283,7 +283,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 					Cell cell = Cell.GetCell(bounds.X + i, bounds.Y + j);
 					if (_restrictedArea != null && !_restrictedArea.Contains(cell))
 					{
-						return false;
+						return true;
 					}
 					if (!pathNetwork.IsCellStaticallyBlocked(cell) && extensionManager.IsPositionUnlocked(cell.X, cell.Y))
 					{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using GalsaNia.Quatatia.Modules.Employees.Commands;
 
@@ -5,28 +6,35 @@ namespace GalsaNia.Quatatia.Modules.Employees.Effects.EffectHandler
 {
     public class UnlockSlotEffectHandler : IEffectHandler
     {
+        // The effects whose slot is unlocked, once each; only these relock one.
+        private readonly List<IEmployeeEffect> _unlocking = new List<IEmployeeEffect>();
+
         /// <summary>
-        /// Left empty, so a slot is only unlocked on a later equip, never for clothing already worn
-        /// on first use.
+        /// Unlocks nothing, so a slot is only unlocked on a later equip, never for clothing already
+        /// worn on first use; that clothing's slot was unlocked when it was put on.
         /// </summary>
         public void InitializeEffect(IEmployee employee, IEmployeeEffect effect)
         {
+            _unlocking.Add(effect);
         }
 
         public void ActivateEffect(IEmployee employee, IEmployeeEffect effect)
         {
-            // Only uncategorised locked slots qualify; with none left the effect silently does
-            // nothing.
+            // Only uncategorised locked slots qualify; with none left the effect does nothing, and
+            // its removal relocks nothing either.
             var slot = employee.Inventory.Slots.FirstOrDefault(s => s.Locked && s.Categories.Count() == 0);
             if (slot != null)
             {
                 UnlockInventorySlot command = new UnlockInventorySlot(slot, employee.Inventory);
                 command.Execute();
+                _unlocking.Add(effect);
             }
         }
 
         public void DeactivateEffect(IEmployee employee, IEmployeeEffect effect)
         {
+            if (!_unlocking.Remove(effect))
+                return;
             // Relocks the last unlocked uncategorised slot, which need not be the one this effect
             // unlocked.
             var slot = employee.Inventory.Slots.LastOrDefault(s => !s.Locked && s.Categories.Count() == 0);
