@@ -14,11 +14,10 @@ namespace GalsaNia.Animations
         {
             float chanceSum = 0;
             foreach (var anim in animations) {
-                chanceSum += anim.Properties.GetProperty<float>("chance", 0f);
+                if (!anim.Properties.GetProperty<bool>("specialAnimation", false))
+                    chanceSum += anim.Properties.GetProperty<float>("chance", 0f);
             }
 
-            // The sum includes entries marked specialAnimation, so their share of the range falls
-            // through to null.
             float random = Random.Range(0f, chanceSum);
             foreach (var anim in animations)
             {

@@ -43,7 +43,7 @@ namespace GalsaNia.Animations
             if (_animator != null && _currentAnimation != null) {
                 var currentMecanimState = _animator.GetCurrentAnimatorStateInfo(BASE_LAYER);
                 if (fadeTime > 0f)
-                    _animator.CrossFade(currentMecanimState.fullPathHash, currentMecanimState.length*fadeTime ,BASE_LAYER, 1f);
+                    _animator.CrossFade(currentMecanimState.fullPathHash, fadeTime ,BASE_LAYER, 1f);
                 else
                     _animator.Play(currentMecanimState.fullPathHash, BASE_LAYER, 1f);
                 MagicAnimatorUpdate();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace GalsaNia.Animations.Config
@@ -44,8 +45,8 @@ namespace GalsaNia.Animations.Config
         private Dictionary<string, IComparable> PropertyCache = new Dictionary<string, IComparable>();
 
         /// <summary>
-        /// Values are parsed once with Convert.ChangeType and cached by key, so a later edit to
-        /// Properties is not seen for a key already read.
+        /// Values are parsed once with Convert.ChangeType in the invariant culture and cached by key,
+        /// so a later edit to Properties is not seen for a key already read.
         /// </summary>
         public T GetProperty<T>(string key, T defaultValue = default(T)) where T : IComparable {
             IComparable property;
@@ -61,7 +62,7 @@ namespace GalsaNia.Animations.Config
             if (prop != null) {
                 // Throws if the stored text cannot be converted to T, for example "abc" read as
                 // float.
-                T val = (T)Convert.ChangeType(prop.Value, typeof(T));
+                T val = (T)Convert.ChangeType(prop.Value, typeof(T), CultureInfo.InvariantCulture);
                 PropertyCache.Add(key, val);
                 return val;
             }

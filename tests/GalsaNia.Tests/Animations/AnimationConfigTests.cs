@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using GalsaNia.Animations;
 using GalsaNia.Animations.Config;
 using UnityEngine;
@@ -18,6 +19,11 @@ namespace GalsaNia.Tests.Animations
             props.Properties[0].Value = "9";
             Assert.Equal(2.5f, props.GetProperty<float>("chance"));
             Assert.Equal(7, props.GetProperty("missing", 7));
+            var culture = CultureInfo.CurrentCulture;
+            try {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(0.5f, Anim("Hop", "chance", "0.5").Properties.GetProperty<float>("chance"));
+            } finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -38,7 +44,7 @@ namespace GalsaNia.Tests.Animations
 
             Assert.DoesNotContain("Never", picks);
             Assert.DoesNotContain("Special", picks);
-            Assert.Contains("none", picks);
+            Assert.DoesNotContain("none", picks);
             float common = picks.FindAll(p => p == "Common").Count, rare = picks.FindAll(p => p == "Rare").Count;
             Assert.InRange(common / (common + rare), 0.7f, 0.8f);
         }
