@@ -79,6 +79,8 @@ namespace GalsaNia.Core.Helper
 
         private void rebuildSubset()
         {
+            // A larger page size can leave the selected page past the end; it moves to the last page.
+            if (_selectedPageIndex > PageCount - 1) _selectedPageIndex = Math.Max(PageCount - 1, 0);
             // With 12 items, 5 per page and page 2 selected, 15 is more than 12, so PageItemCount
             // is 5 - (15 - 12) = 2.
             PageItemCount = (((SelectedPageIndex + 1) * ItemsPerPage) > Count) ? ItemsPerPage - (((SelectedPageIndex + 1) * ItemsPerPage) - Count) : ItemsPerPage;
@@ -144,8 +146,9 @@ namespace GalsaNia.Core.Helper
                 if (isEndlessList)
                 {
                     // Wraps one step only. Stepping below 0 goes to the last page, and any value
-                    // past the end goes to 0 rather than being reduced modulo PageCount.
-                    if (value < 0) value = PageCount - 1;
+                    // past the end goes to 0 rather than being reduced modulo PageCount. An empty
+                    // list stays on page 0.
+                    if (value < 0) value = Math.Max(PageCount - 1, 0);
                     if (value > PageCount - 1) value = 0;
                 }
                 else

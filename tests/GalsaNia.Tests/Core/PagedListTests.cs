@@ -57,6 +57,11 @@ namespace GalsaNia.Tests.Core
 			letters.SelectPage(2);
 			letters.NextPage();
 			Assert.Equal((2, 2), (letters.SelectedPageIndex, letters.PageItemCount));
+			letters.ItemsPerPage = 6;
+			Assert.Equal((1, 4), (letters.SelectedPageIndex, letters.PageItemCount));
+			var endless = new PagedList<int> { isEndlessList = true };
+			endless.PreviousPage();
+			Assert.Empty(endless.Subset);
 		}
 	}
 }
