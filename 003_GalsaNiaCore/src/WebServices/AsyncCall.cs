@@ -12,6 +12,8 @@ namespace GalsaNia.Core.WebServices
         public readonly string Url;
         private Action<T> OnCompleteInvoker;
         private Action<WebError> OnErrorInvoker;
+        // Set when a pending Call takes the reply being fired, so one reply reaches one Call.
+        private bool _replyTaken;
 
         public AsyncCall( BaseService service, string url )
         {
@@ -57,6 +59,7 @@ namespace GalsaNia.Core.WebServices
 
         protected virtual void FireError( WebError error )
         {
+            _replyTaken = false;
             // Copied to a local so a concurrent unsubscribe cannot null it between the check and
             // the call.
             Action<WebError> onError = this.OnErrorInvoker;
@@ -66,6 +69,7 @@ namespace GalsaNia.Core.WebServices
 
         protected virtual void FireTimeout( WebError error )
         {
+            _replyTaken = false;
             Action<WebError> onError = this.OnErrorInvoker;
             if( onError != null )
                 onError( error );
@@ -73,6 +77,7 @@ namespace GalsaNia.Core.WebServices
 
         protected void FireResult( T result )
         {
+            _replyTaken = false;
             Action<T> onComplete = this.OnCompleteInvoker;
             if( onComplete != null )
                 onComplete( result );
@@ -82,7 +87,8 @@ namespace GalsaNia.Core.WebServices
 
         /// <summary>
         /// The callbacks are attached to the shared events before the message is queued, so they
-        /// are in place when the reply comes in.
+        /// are in place when the reply comes in. Replies come back in the order the messages were
+        /// queued, and each one goes to the oldest pending Call only.
         /// </summary>
         public void Call( Action<T> callback, Action<WebError> errorCallback = null, params object[] @params )
         {
@@ -91,6 +97,8 @@ namespace GalsaNia.Core.WebServices
             Action<WebError> internalErrorCallback = null;
 
             internalCallback = response => {
+                if( _replyTaken ) return;
+                _replyTaken = true;
                 try
                 {                    
                     if( callback != null ) 
@@ -105,6 +113,8 @@ namespace GalsaNia.Core.WebServices
             this.OnComplete += internalCallback;
 
             internalErrorCallback = error => {
+                if( _replyTaken ) return;
+                _replyTaken = true;
                 try
                 {
                     if( errorCallback != null )
