@@ -77,6 +77,8 @@ namespace GalsaNia.Tests.Core
 			((SpatialModule)house.Spatial).Reset(10, 10, new CellSet(0, 0, 5, 5, 0, 1));
 			Assert.Equal((16, 9), (border.RimCells.Count, border.InnerCells.Count));
 			Assert.Equal(new[] { C(2, 2) }, border.SpotCells);
+			((SpatialModule)house.Spatial).Move(-0.5f, 0);
+			Assert.Equal(new[] { house }, manager.GetNonGroundEntitiesAt(C(9, 10)));
 
 			manager.RemoveEntity(house);
 			Assert.Same(house, removed.Single().Entities.Single());
@@ -127,6 +129,8 @@ namespace GalsaNia.Tests.Core
 			Assert.Equal(new[] { agent }, manager.GetNonGroundEntitiesAt(C(3, 3)));
 			Assert.Empty(manager.GetNonGroundEntitiesAt(C(3, 3), true));
 			Assert.Equal(new[] { agent }, manager.GetEntitiesOfRendererLayer("GameObject"));
+			spatial.Move(-0.5f, 0);
+			Assert.Equal(C(2, 3), spatial.Cell);
 
 			var house = Make(bus, 0, 0, 1, 1, TestEntityType.House);
 			var moves = 0;

@@ -25,7 +25,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		{
 			Owner = owner;
 			this.Cell = Cell.Empty;
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 
 			Rotation = 0;
 			Scale = 1;
@@ -46,7 +46,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 
 		~SimpleSpatialModule()
 		{
-			InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref InstanceCount);
 		}
 		#endregion
 
@@ -99,24 +99,24 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		private bool AdjustCellAndLocalOffset()
 		{
 			bool cellAdjusted = false;
-			if (Math.Abs(_localOffsetX) >= 1)
+			if (_localOffsetX < 0 || _localOffsetX >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetX;
+				var cellOffset = (int)Math.Floor(_localOffsetX);
 				Cell = Cell.GetCell(Cell.X + cellOffset, Cell.Y, Cell.Z);
 				_localOffsetX -= cellOffset;
 			}
-			if (Math.Abs(_localOffsetY) >= 1)
+			if (_localOffsetY < 0 || _localOffsetY >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetY;
+				var cellOffset = (int)Math.Floor(_localOffsetY);
 				Cell = Cell.GetCell(Cell.X, Cell.Y + cellOffset, Cell.Z);
 				_localOffsetY -= cellOffset;
 			}
-			if (Math.Abs(_localOffsetZ) >= 1)
+			if (_localOffsetZ < 0 || _localOffsetZ >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetZ;
+				var cellOffset = (int)Math.Floor(_localOffsetZ);
 				Cell = Cell.GetCell(Cell.X, Cell.Y, Cell.Z + cellOffset);
 				_localOffsetZ -= cellOffset;
 			}

@@ -38,7 +38,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 			this.Cell = Cell.Empty;
 			Rotation = 0;
 			Scale = 1;
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 		}
 
 		public float Rotation { get; set; }
@@ -58,7 +58,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 
 		~SpatialModule()
 		{
-			InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref InstanceCount);
 		}
 
 		#region ICoordinate
@@ -139,24 +139,24 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		private bool AdjustCellAndLocalOffset()
 		{
 			bool cellAdjusted = false;
-			if (Math.Abs(_localOffsetX) >= 1)
+			if (_localOffsetX < 0 || _localOffsetX >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetX;
+				var cellOffset = (int)Math.Floor(_localOffsetX);
 				Cell = Cell.GetCell(Cell.X + cellOffset, Cell.Y, Cell.Z);
 				_localOffsetX -= cellOffset;
 			}
-			if (Math.Abs(_localOffsetY) >= 1)
+			if (_localOffsetY < 0 || _localOffsetY >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetY;
+				var cellOffset = (int)Math.Floor(_localOffsetY);
 				Cell = Cell.GetCell(Cell.X, Cell.Y + cellOffset, Cell.Z);
 				_localOffsetY -= cellOffset;
 			}
-			if (Math.Abs(_localOffsetZ) >= 1)
+			if (_localOffsetZ < 0 || _localOffsetZ >= 1)
 			{
 				cellAdjusted = true;
-				var cellOffset = (int)_localOffsetZ;
+				var cellOffset = (int)Math.Floor(_localOffsetZ);
 				Cell = Cell.GetCell(Cell.X, Cell.Y, Cell.Z + cellOffset);
 				_localOffsetZ -= cellOffset;
 			}
