@@ -38,10 +38,10 @@ namespace GalsaNia.Core.Resources
             string xml;
 
             if( bytes != null ){
-                // Bytes are decoded as ASCII, so any byte above 127 becomes '?'.
-                ASCIIEncoding enc = new ASCIIEncoding(); 
+                // Bytes are decoded as UTF-8, and a leading byte-order mark is dropped.
+                UTF8Encoding enc = new UTF8Encoding(); 
 
-                xml = enc.GetString(bytes);
+                xml = enc.GetString(bytes).TrimStart('\uFEFF');
             }else if( str != null ){
                 xml = str;
             }else

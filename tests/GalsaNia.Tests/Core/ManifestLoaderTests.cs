@@ -53,6 +53,9 @@ namespace GalsaNia.Tests.Core
 			loader.AddLoader("items", other);
 			loader.Handle(null, "<manifest><items><item id='z'><size value='1'/></item></items></manifest>").MoveNext();
 			Assert.Equal(1, other.GetEntry("z"));
+			var utf8 = Encoding.UTF8.GetPreamble().Concat(Encoding.UTF8.GetBytes("<?xml version='1.0'?><manifest><items><item id='\u00fc'><size value='4'/></item></items></manifest>"));
+			loader.Handle(null, utf8.ToArray()).MoveNext();
+			Assert.Equal(4, other.GetEntry("\u00fc"));
 			Assert.Throws<ArgumentException>(() => loader.Handle(null, 42).MoveNext());
 		}
 	}
