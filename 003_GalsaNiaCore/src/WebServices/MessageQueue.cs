@@ -81,6 +81,9 @@ namespace GalsaNia.Core.WebServices
                 }
                 catch( WebException ex )
                 {
+                    // An error status such as 500 carries a response that holds its connection until closed.
+                    if( ex.Response != null )
+                        ex.Response.Close();
                     // The WebException status is kept so the manager can decide whether to retry.
                     q.ProcessIncomingError( msg, ex.Message, ex.Status );
                 }
