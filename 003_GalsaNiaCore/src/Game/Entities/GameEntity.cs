@@ -19,7 +19,7 @@ namespace GalsaNia.Core.Game.Entities
 		
 		public GameEntity()
 		{
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 		}
 
 		public ISpatialModule Spatial { get; set; }
@@ -263,7 +263,7 @@ namespace GalsaNia.Core.Game.Entities
 
 		~GameEntity ()
 		{
-			GameEntity.InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref GameEntity.InstanceCount);
 			Dispose (false);
 		}
 

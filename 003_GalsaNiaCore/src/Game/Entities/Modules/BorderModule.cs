@@ -14,7 +14,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		public static int InstanceCount;
 		public BorderModule()
 		{
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 		}
 
 		public TileChunk GetChunk()
@@ -68,7 +68,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 
 		~BorderModule()
 		{
-			InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref InstanceCount);
 		}
 	}
 

@@ -8,7 +8,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		public static int InstanceCount;
 		public GroundModule()
 		{
-			GroundModule.InstanceCount++;
+			System.Threading.Interlocked.Increment(ref GroundModule.InstanceCount);
 		}
 
 		public GameEntity Owner { get; set; }
@@ -16,7 +16,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		public string TransitionMaterialName { get; set; }
 		~GroundModule()
 		{
-			GroundModule.InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref GroundModule.InstanceCount);
 		}
 	}
 }

@@ -15,12 +15,12 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		public SpatialStatePublisherModule(IMessageBus messageBus)
 		{
 			_messageBus = messageBus;
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 		}
 
 		~SpatialStatePublisherModule()
 		{
-			InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref InstanceCount);
 		}
 
 		public void OnSpatialMoved(Cell old, Cell @new, IEnumerable<Cell> oldOccupiedCells)
