@@ -39,7 +39,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
 
     public EventBuildingModule(IMessageBus messageBus, GameEntity entity)
     {
-      InstanceCount++;
+      System.Threading.Interlocked.Increment(ref InstanceCount);
       this._messageBus = messageBus;
       this._buildingData = entity.GetModule<BuildingDataProvider>();
 
@@ -73,7 +73,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
 
     ~EventBuildingModule()
     {
-      InstanceCount--;
+      System.Threading.Interlocked.Decrement(ref InstanceCount);
     }
 
     public void Dispose()
@@ -91,7 +91,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
       if(this._disposed)
         return;
 
-      InstanceCount--;
+      System.Threading.Interlocked.Decrement(ref InstanceCount);
 
       if(_sparkleEffect != null)
       {

@@ -70,7 +70,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 			//subscribe to park initialized
 			_token = _messageBus.Subscribe<CompleteParkHandledMessage>(OnParkInitialized);
 
-			InstanceCount++;
+			System.Threading.Interlocked.Increment(ref InstanceCount);
 		}
 
 		public IParkExtension Extension
@@ -136,7 +136,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 			if (_disposed)
 				return;
 
-			InstanceCount--;
+			System.Threading.Interlocked.Decrement(ref InstanceCount);
 
 			// Unsubscribing stops OnParkInitialized from reaching a provider whose owner is gone.
 			if (_token != null)
