@@ -6,7 +6,7 @@ namespace GalsaNia.Quatatia.Modules.Employees.Effects.EffectHandler
 {
     public class UnlockSlotEffectHandler : IEffectHandler
     {
-        // The effects whose slot is unlocked, once each; only these relock one.
+        // One entry per slot that an effect holds unlocked; only these effects relock one.
         private readonly List<IEmployeeEffect> _unlocking = new List<IEmployeeEffect>();
 
         /// <summary>
