@@ -13,13 +13,12 @@ namespace GalsaNia.Animations
         /// </summary>
         public bool HasAnimation(AutoAnimationAnimConfig animation)
         {
-            return clips.Exists((AnimationClip clip) => clip != null && clip.name == animation.Name);
+            return clips.Exists(clip => clip != null && clip.name == animation.Name);
         }
 
         public AnimationClip GetAnimation(AutoAnimationAnimConfig animation)
         {
-            AnimationClip clip = clips.Find((AnimationClip c) => c != null && c.name == animation.Name);
-            return clip;
+            return clips.Find(c => c != null && c.name == animation.Name);
         }
 
         /// <summary>

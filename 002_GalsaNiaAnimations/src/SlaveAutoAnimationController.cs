@@ -63,7 +63,7 @@ namespace GalsaNia.Animations
         {
             // Only the first matching animation is used; with no match the slave keeps its current
             // playback.
-            var slaveAnimationConfig = _states.GetAnimationWhere((AutoAnimationAnimConfig anim) => anim.Properties.GetProperty<string>("master_anim") == masterAnimationPlaybackItem.Config.Name);
+            var slaveAnimationConfig = _states.GetAnimationWhere(anim => anim.Properties.GetProperty<string>("master_anim") == masterAnimationPlaybackItem.Config.Name);
             if(slaveAnimationConfig != null)
             {
                 _currentMasterAnimation = masterAnimationPlaybackItem;

@@ -58,7 +58,7 @@ namespace GalsaNia.Animations.Config
 
             // The first entry with the key wins when keys repeat; a null Properties list throws
             // here.
-            AutoAnimationProperty prop = Properties.Find((AutoAnimationProperty p) => p != null && p.Key == key);
+            AutoAnimationProperty prop = Properties.Find(p => p != null && p.Key == key);
             if (prop != null) {
                 // Throws if the stored text cannot be converted to T, for example "abc" read as
                 // float.
