@@ -8,9 +8,9 @@ namespace GalsaNia.Animations
     /// </summary>
     public class CallbackResult
     {
-        private string an;
+        private string _animationName;
         public AnimationResult AnimResult { get; set; }
-        public string AnimationName { set{ an = value; }}
+        public string AnimationName { set{ _animationName = value; }}
         public string AdditionalInfo {get;set;}
     }
 }
