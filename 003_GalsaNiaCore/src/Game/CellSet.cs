@@ -61,14 +61,14 @@ namespace GalsaNia.Core.Game {
 				return Cell.GetCell(0, 0, 0);
 			}
 
-			var t = Cell.GetCell(32766, 32766, 32766);
+			var topLeft = Cell.GetCell(32766, 32766, 32766);
 			foreach (var cell in _cells) {
-				if (cell.X <= t.X && cell.Y <= t.Y && cell.Z <= t.Z) {
-					t = cell;
+				if (cell.X <= topLeft.X && cell.Y <= topLeft.Y && cell.Z <= topLeft.Z) {
+					topLeft = cell;
 				}
 			}
 
-			return t;
+			return topLeft;
 		}
 
 		public Cell GetBottomRightCell() {
@@ -77,16 +77,16 @@ namespace GalsaNia.Core.Game {
 				return Cell.GetCell(0, 0, 0);
 			}
 
-			var d = _cells.ToList()[0];
+			var first = _cells.ToList()[0];
 
-			var t = Cell.GetCell(d.X, d.Y, 0);
+			var bottomRight = Cell.GetCell(first.X, first.Y, 0);
 			foreach (var cell in _cells) {
-				if (cell.X >= t.X && cell.Y >= t.Y) {
-					t = cell;
+				if (cell.X >= bottomRight.X && cell.Y >= bottomRight.Y) {
+					bottomRight = cell;
 				}
 			}
 
-			return t;
+			return bottomRight;
 		}
 
 		public int Count => _cells.Count;
@@ -537,8 +537,8 @@ namespace GalsaNia.Core.Game {
 		/// the bounds origin.
 		/// </summary>
 		public Array2D<T> ToArray<T>(T data) {
-			var rects = Bounds;
-			var ret = new Array2D<T>(rects.Width, rects.Height, rects.X, rects.Y);
+			var bounds = Bounds;
+			var ret = new Array2D<T>(bounds.Width, bounds.Height, bounds.X, bounds.Y);
 			foreach (var cell in _cells)
 				ret.set(cell.X, cell.Y, data);
 
