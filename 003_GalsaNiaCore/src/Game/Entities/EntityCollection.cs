@@ -188,16 +188,16 @@ namespace GalsaNia.Core.Game.Entities {
 			return _entitiesByType.ContainsKey(type.TypeString) ? _entitiesByType[type.TypeString] : Enumerable.Empty<GameEntity>();
 		}
 
-		private void OnEntityMoved(EntityMovedMessage obj) {
-			if (Contains(obj.Entity)) ReRegisterEntity(obj.Entity);
+		private void OnEntityMoved(EntityMovedMessage message) {
+			if (Contains(message.Entity)) ReRegisterEntity(message.Entity);
 		}
 
-		private void OnEntityFlipped(EntityFlippedMessage obj) {
-			if (Contains(obj.Entity)) ReRegisterEntity(obj.Entity);
+		private void OnEntityFlipped(EntityFlippedMessage message) {
+			if (Contains(message.Entity)) ReRegisterEntity(message.Entity);
 		}
 
-		private void OnEntityDeformed(EntityDeformedMessage obj) {
-			if (Contains(obj.Entity)) ReRegisterEntity(obj.Entity);
+		private void OnEntityDeformed(EntityDeformedMessage message) {
+			if (Contains(message.Entity)) ReRegisterEntity(message.Entity);
 		}
 
 		/// <summary>
