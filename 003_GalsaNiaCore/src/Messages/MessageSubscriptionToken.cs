@@ -36,8 +36,8 @@ namespace GalsaNia.Core.Messages
             {
                 if (_bus.Target is IMessageBus)
                 {
-                    var m = _bus.Target as IMessageBus;
-                    m.Unsubscribe(this);
+                    var bus = _bus.Target as IMessageBus;
+                    bus.Unsubscribe(this);
                 }
             }
             GC.SuppressFinalize(this);
