@@ -171,7 +171,7 @@ namespace GalsaNia.Core.Helper
             get
             {
                 // 12 items at 5 per page give 3 pages. An empty list gives 0.
-                return (int)Math.Ceiling((double)Count / (double)ItemsPerPage);
+                return (int)Math.Ceiling((double)Count / ItemsPerPage);
             }
         }
 
