@@ -34,10 +34,10 @@ namespace GalsaNia.Core.Util
             while (count > 0)
             {
                 var idx = rand.Next(indexes.Count);
-                var item = indexes[idx];
+                var itemIndex = indexes[idx];
                 indexes.RemoveAt(idx);
                 --count;
-                yield return @this[item];
+                yield return @this[itemIndex];
             }
 
             yield break;
