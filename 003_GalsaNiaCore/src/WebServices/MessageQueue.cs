@@ -65,11 +65,11 @@ namespace GalsaNia.Core.WebServices
         /// </summary>
         private static void WriteOperation( object param )
         {
-            var q = ( MessageQueue )param;
+            var queue = ( MessageQueue )param;
             
             while(true)
             {
-                var msg = q.ProcessOutgoing();
+                var msg = queue.ProcessOutgoing();
 
                 try
                 {
@@ -77,7 +77,7 @@ namespace GalsaNia.Core.WebServices
                     
                     string resultText = WebRequestinJson ( msg.url, msg.postData , msg.contentType, msg.headers );
                     OnRequestResponded( msg.requestId, resultText );
-                    q.ProcessIncoming( msg, resultText );
+                    queue.ProcessIncoming( msg, resultText );
                 }
                 catch( WebException ex )
                 {
@@ -85,13 +85,13 @@ namespace GalsaNia.Core.WebServices
                     if( ex.Response != null )
                         ex.Response.Close();
                     // The WebException status is kept so the manager can decide whether to retry.
-                    q.ProcessIncomingError( msg, ex.Message, ex.Status );
+                    queue.ProcessIncomingError( msg, ex.Message, ex.Status );
                 }
                 catch ( IOException ex )
                 {
                     // IO failures are reported as RequestCanceled because they carry no web
                     // status.
-                    q.ProcessIncomingError (msg, ex.Message, WebExceptionStatus.RequestCanceled );
+                    queue.ProcessIncomingError (msg, ex.Message, WebExceptionStatus.RequestCanceled );
                 }
 
             }
@@ -99,20 +99,20 @@ namespace GalsaNia.Core.WebServices
 
         public static event Action<int> RequestSent;
 
-        public static void OnRequestSent ( int obj )
+        public static void OnRequestSent ( int requestId )
         {
             Action<int> handler = RequestSent;
             if ( handler != null )
-                handler ( obj );
+                handler ( requestId );
         }
 
         public static event Action<int, string> RequestResponded;
 
-        public static void OnRequestResponded (int obj ,string text)
+        public static void OnRequestResponded (int requestId ,string text)
         {
             Action<int, string> handler = RequestResponded;
             if ( handler != null )
-                handler ( obj,  text);
+                handler ( requestId,  text);
         }
 
         /// <summary>
