@@ -82,8 +82,8 @@ namespace GalsaNia.Core.WebServices
                 // Basic auth takes base64 of "user:password"; Encoding.Default means the system
                 // code page.
                 byte[] bytes = Encoding.Default.GetBytes ( Credentials );
-                string str = Convert.ToBase64String ( bytes );
-                message.headers[ "Authorization" ] = "Basic " + str;
+                string encodedCredentials = Convert.ToBase64String ( bytes );
+                message.headers[ "Authorization" ] = "Basic " + encodedCredentials;
             }
 
             message.contentType = "application/x-www-form-urlencoded; charset=utf-8";
