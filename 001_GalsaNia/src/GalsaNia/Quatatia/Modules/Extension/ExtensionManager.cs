@@ -265,7 +265,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 		public ExtensionDef GetExtensionDef(MongoId id)
 		{
 			// First throws if no definition has this id.
-			return _definitions.First(e => (MongoId)e.Id == (string)id);
+			return _definitions.First(e => e.Id == (string)id);
 		}
 		public bool IsPositionUnlocked(int x, int y)
 		{
