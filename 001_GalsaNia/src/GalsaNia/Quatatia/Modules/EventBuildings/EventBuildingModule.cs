@@ -156,8 +156,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
       {
         if(hasEnoughWarehouseSpaceForRewards())
         {
-          CollectEventBuildingRewardCommand collectEventBuildingRewardCommand = new CollectEventBuildingRewardCommand(this._buildingData);
-          collectEventBuildingRewardCommand.Execute();
+          new CollectEventBuildingRewardCommand(this._buildingData).Execute();
           this._sparkleEffect.gameObject.SetActive(false);
         }
         else
