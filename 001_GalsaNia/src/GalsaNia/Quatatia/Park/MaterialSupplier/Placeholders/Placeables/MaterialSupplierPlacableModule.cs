@@ -52,10 +52,10 @@ namespace GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables
 			// Overlap with a supplier that still has quarries makes the shared cells invalid.
 			// Depleted ones may be overlapped and are moved on commit. A cell can end up listed
 			// twice.
-			List<GameEntity> overlappingSuppliers = _instanceManager.Current.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).Where((GameEntity e) => e != _entity && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft > 0 && e.Spatial.OccupiedCells.Intersects(_entity.Spatial.OccupiedCells)).ToList();
+			List<GameEntity> overlappingSuppliers = _instanceManager.Current.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).Where(e => e != _entity && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft > 0 && e.Spatial.OccupiedCells.Intersects(_entity.Spatial.OccupiedCells)).ToList();
 			foreach (GameEntity supplierEntity in overlappingSuppliers)
 			{
-				invalidCells.AddRange(supplierEntity.Spatial.OccupiedCells.Where((Cell c) => _entity.Spatial.OccupiedCells.Contains(c)));
+				invalidCells.AddRange(supplierEntity.Spatial.OccupiedCells.Where(c => _entity.Spatial.OccupiedCells.Contains(c)));
 			}
 			return invalidCells;
 		}
@@ -73,7 +73,7 @@ namespace GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables
 			if (_entity.EntityManager != null)
 			{
 				IEnumerable<GameEntity> entitiesOfType = _entity.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER);
-				foreach (GameEntity supplierEntity in entitiesOfType.Where((GameEntity e) => e.GetModule<MaterialSupplierDataProvider>().IsHidden || e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft == 0))
+				foreach (GameEntity supplierEntity in entitiesOfType.Where(e => e.GetModule<MaterialSupplierDataProvider>().IsHidden || e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft == 0))
 				{
 					if (supplierEntity.Spatial.OccupiedCells.Intersects(_entity.Spatial.OccupiedCells) && supplierEntity != _entity)
 					{
@@ -127,7 +127,7 @@ namespace GalsaNia.Quatatia.Park.MaterialSupplier.Placeholders.Placeables
 				{
 					Cell cell = Cell.GetCell(bounds.X + i, bounds.Y + j);
 					// Any supplier on a cell blocks it, whether worked or not.
-					if (!pathNetwork.IsCellStaticallyBlocked(cell) && extensionManager.IsPositionUnlocked(cell.X, cell.Y) && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _blockingGameEntityTypes).Where((GameEntity entity) => entity.CurrentState == GameEntityState.Visible).Any() && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, new GameEntityType[] { GameEntityTypeStone.MATERIAL_SUPPLIER }).Any())
+					if (!pathNetwork.IsCellStaticallyBlocked(cell) && extensionManager.IsPositionUnlocked(cell.X, cell.Y) && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _blockingGameEntityTypes).Where(entity => entity.CurrentState == GameEntityState.Visible).Any() && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, new GameEntityType[] { GameEntityTypeStone.MATERIAL_SUPPLIER }).Any())
 					{
 						continue;
 					}
