@@ -154,7 +154,7 @@ namespace GalsaNia.GameCore.UI.TimeSkip
         /// <summary>
         /// Called only after the player confirms the yes/no popup.
         /// </summary>
-        private void OnRemoveConfirmed(INotification not)
+        private void OnRemoveConfirmed(INotification notification)
         { 
             _deco.CommitEntityRemoval();
         }
