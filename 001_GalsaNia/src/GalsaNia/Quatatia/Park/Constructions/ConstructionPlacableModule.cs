@@ -91,7 +91,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 				foreach (Cell occupiedCell in supplier.Owner.Spatial.OccupiedCells)
 				{
 					IEnumerable<GameEntity> nonGroundEntitiesAt = _entity.EntityManager.GetNonGroundEntitiesAt(occupiedCell, true);
-					if (nonGroundEntitiesAt.Any((GameEntity e) => e != supplier.Owner && e != _entity))
+					if (nonGroundEntitiesAt.Any(e => e != supplier.Owner && e != _entity))
 					{
 						canShow = false;
 						break;
@@ -120,7 +120,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 				// Counts other suppliers of the same template that are visible, have quarries
 				// left, touch unlocked ground and are not about to be hidden. Zero means hiding
 				// this one would leave none usable.
-				int availableCount = _instanceManager.Current.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).Count((GameEntity e) => e.GetModule<MaterialSupplierDataProvider>().Template.id == supplier.Template.id && !e.GetModule<MaterialSupplierDataProvider>().IsHidden && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft > 0 && e.Spatial.OccupiedCells.Any((Cell cell) => extensionManager.IsPositionUnlocked(cell.X, cell.Y)) && !_suppliersToHide.Contains(e.GetModule<MaterialSupplierDataProvider>()));
+				int availableCount = _instanceManager.Current.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).Count(e => e.GetModule<MaterialSupplierDataProvider>().Template.id == supplier.Template.id && !e.GetModule<MaterialSupplierDataProvider>().IsHidden && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft > 0 && e.Spatial.OccupiedCells.Any(cell => extensionManager.IsPositionUnlocked(cell.X, cell.Y)) && !_suppliersToHide.Contains(e.GetModule<MaterialSupplierDataProvider>()));
 				if (availableCount <= 0)
 				{
 					// The last usable supplier is moved rather than hidden, searching up to 30
@@ -138,7 +138,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 				{
 					// Swaps quarry counts with a visible, depleted supplier of the same template,
 					// so the remaining quarries end up on a supplier that stays visible.
-					GameEntity depletedSupplier = _instanceManager.Own.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).FirstOrDefault((GameEntity e) => e.GetModule<MaterialSupplierDataProvider>().Template.id == supplier.Template.id && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft <= 0 && !e.GetModule<MaterialSupplierDataProvider>().IsHidden && e.Spatial.OccupiedCells.Any((Cell cell) => extensionManager.IsPositionUnlocked(cell.X, cell.Y)) && !_suppliersToHide.Contains(e.GetModule<MaterialSupplierDataProvider>()));
+					GameEntity depletedSupplier = _instanceManager.Own.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).FirstOrDefault(e => e.GetModule<MaterialSupplierDataProvider>().Template.id == supplier.Template.id && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft <= 0 && !e.GetModule<MaterialSupplierDataProvider>().IsHidden && e.Spatial.OccupiedCells.Any(cell => extensionManager.IsPositionUnlocked(cell.X, cell.Y)) && !_suppliersToHide.Contains(e.GetModule<MaterialSupplierDataProvider>()));
 					if (depletedSupplier != null)
 					{
 						SwapMaterialSupplierQuarriesCommand swapMaterialSupplierQuarriesCommand = new SwapMaterialSupplierQuarriesCommand(supplier, depletedSupplier.GetModule<MaterialSupplierDataProvider>());
@@ -236,7 +236,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 			// blocked, under a visible blocking entity, or under a supplier being worked
 			// (CompletionTime set or employees walking to it). Idle suppliers do not block, since
 			// they get hidden instead.
-			return _entity.Spatial.OccupiedCells.Where((Cell cell) => _restrictedArea != null && !_restrictedArea.Contains(cell) || !extensionManager.IsPositionUnlocked(cell.X + xOffset, cell.Y + yOffset) || pathNetwork.IsCellStaticallyBlocked(cell) || _entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, BlockingGameEntityTypes).Any((GameEntity entity) => entity.CurrentState == GameEntityState.Visible) || _entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any((GameEntity e) => e.GetModule<MaterialSupplierDataProvider>().CompletionTime != null || e.GetModule<WorkingPlaceAssignmentModule>().HasWalkingEmployees));
+			return _entity.Spatial.OccupiedCells.Where(cell => _restrictedArea != null && !_restrictedArea.Contains(cell) || !extensionManager.IsPositionUnlocked(cell.X + xOffset, cell.Y + yOffset) || pathNetwork.IsCellStaticallyBlocked(cell) || _entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, BlockingGameEntityTypes).Any(entity => entity.CurrentState == GameEntityState.Visible) || _entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any(e => e.GetModule<MaterialSupplierDataProvider>().CompletionTime != null || e.GetModule<WorkingPlaceAssignmentModule>().HasWalkingEmployees));
 		}
 
 		/// <summary>
@@ -287,7 +287,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 					}
 					if (!pathNetwork.IsCellStaticallyBlocked(cell) && extensionManager.IsPositionUnlocked(cell.X, cell.Y))
 					{
-						if (!_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, BlockingGameEntityTypes).Where((GameEntity entity) => entity.CurrentState == GameEntityState.Visible).Any() && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any((GameEntity e) => e.GetModule<MaterialSupplierDataProvider>().CompletionTime != null || e.GetModule<WorkingPlaceAssignmentModule>().HasWalkingEmployees) && (ignoreUnusedSuppliers || !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any()))
+						if (!_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, BlockingGameEntityTypes).Where(entity => entity.CurrentState == GameEntityState.Visible).Any() && !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any(e => e.GetModule<MaterialSupplierDataProvider>().CompletionTime != null || e.GetModule<WorkingPlaceAssignmentModule>().HasWalkingEmployees) && (ignoreUnusedSuppliers || !_entity.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, _supplierTypes).Any()))
 						{
 							continue;
 						}
@@ -320,7 +320,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 			// blocking type, visible or not.
 			foreach (MaterialSupplierDataProvider supplier in _suppliersToHide)
 			{
-				if (supplier.Owner != null && !supplier.Owner.Spatial.OccupiedCells.Any((Cell e) => supplier.Owner.EntityManager.GetNonGroundEntitiesAtOfTypes(e, BlockingGameEntityTypes).Count() > 0))
+				if (supplier.Owner != null && !supplier.Owner.Spatial.OccupiedCells.Any(cell => supplier.Owner.EntityManager.GetNonGroundEntitiesAtOfTypes(cell, BlockingGameEntityTypes).Count() > 0))
 				{
 					supplier.Show();
 				}
