@@ -141,8 +141,7 @@ namespace GalsaNia.Quatatia.Park.Constructions
 					GameEntity depletedSupplier = _instanceManager.Own.EntityManager.GetEntitiesOfType(GameEntityTypeStone.MATERIAL_SUPPLIER).FirstOrDefault(e => e.GetModule<MaterialSupplierDataProvider>().Template.id == supplier.Template.id && e.GetModule<MaterialSupplierDataProvider>().QuarriesLeft <= 0 && !e.GetModule<MaterialSupplierDataProvider>().IsHidden && e.Spatial.OccupiedCells.Any(cell => extensionManager.IsPositionUnlocked(cell.X, cell.Y)) && !_suppliersToHide.Contains(e.GetModule<MaterialSupplierDataProvider>()));
 					if (depletedSupplier != null)
 					{
-						SwapMaterialSupplierQuarriesCommand swapMaterialSupplierQuarriesCommand = new SwapMaterialSupplierQuarriesCommand(supplier, depletedSupplier.GetModule<MaterialSupplierDataProvider>());
-						swapMaterialSupplierQuarriesCommand.Execute();
+						new SwapMaterialSupplierQuarriesCommand(supplier, depletedSupplier.GetModule<MaterialSupplierDataProvider>()).Execute();
 					}
 				}
 				supplier.Hide();
@@ -197,13 +196,13 @@ namespace GalsaNia.Quatatia.Park.Constructions
 			{
 				return;
 			}
-			PathNetwork pathNetwork2 = _instanceManager.Own.PathNetwork;
+			PathNetwork ownPathNetwork = _instanceManager.Own.PathNetwork;
 			foreach (GameEntity pet in petsToMove)
 			{
-				Cell nextFreeCell2 = pathNetwork2.GetNextFreeCell(pet.Spatial.OccupiedCells.GetTopLeftCell(), PathNetwork.PathGroups.UnassignedDudes);
-				if (nextFreeCell2 != null)
+				Cell nextFreeCell = ownPathNetwork.GetNextFreeCell(pet.Spatial.OccupiedCells.GetTopLeftCell(), PathNetwork.PathGroups.UnassignedDudes);
+				if (nextFreeCell != null)
 				{
-					pet.Spatial.MoveTo(nextFreeCell2);
+					pet.Spatial.MoveTo(nextFreeCell);
 					(pet.Renderer as MeshRenderModule).Refresh();
 				}
 			}
