@@ -78,7 +78,7 @@ namespace Alvario.Stonies.UI
             UpdateAll();
         }
 
-        public void SpawnTimeChallengeButton(VOTimeChallenge timeChallenge, Action<VOTimeChallenge> del)
+        public void SpawnTimeChallengeButton(VOTimeChallenge timeChallenge, Action<VOTimeChallenge> onClick)
         {
             // Expired or finished challenges get no button.
             if (timeChallenge.State == VOTimeChallenge.TimeChallengeState.Expired || timeChallenge.State == VOTimeChallenge.TimeChallengeState.Finished)
@@ -89,7 +89,7 @@ namespace Alvario.Stonies.UI
 
             var button = Instantiate(BtnTimeChallengePrefab, SclButtons.content, false);
             button.SetData(timeChallenge, _bus);
-            button.OnClick += del;
+            button.OnClick += onClick;
             // Time-challenge and ad-video buttons report their own destruction back to remove
             // themselves from the list.
             button.OnDestroy += OnButtonDestroyed;
@@ -102,25 +102,25 @@ namespace Alvario.Stonies.UI
             _buttons.Remove(button);
         }
 
-        public void SpawnStarterpack(VOPaymentPackage paymentItem, Action<VOPaymentPackage> del)
+        public void SpawnStarterpack(VOPaymentPackage paymentItem, Action<VOPaymentPackage> onClick)
         {
             var button = Instantiate(BtnStarterpack, SclButtons.content, false);
             button.SetData(paymentItem, _bus);
-            button.OnClick += del;
+            button.OnClick += onClick;
             _buttons.Add(button);
             UpdateAll();
         }
 
-        public void SpawnPrimeDayOfferButton(global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate template, Action<global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate> del)
+        public void SpawnPrimeDayOfferButton(global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate template, Action<global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate> onClick)
         {
             var button = Instantiate(BtnPrimeDayOffer, SclButtons.content, false);
             button.SetData(template, _bus);
-            button.OnClick += del;
+            button.OnClick += onClick;
             _buttons.Add(button);
             UpdateAll();
         }
 
-        private void SpawnPendingRewardButton(VOReward reward, Action<VOReward> del)
+        private void SpawnPendingRewardButton(VOReward reward, Action<VOReward> onClick)
         {
             // A pending reward of the same type with equal params only raises the existing
             // button's count instead of adding a button.
@@ -141,7 +141,7 @@ namespace Alvario.Stonies.UI
 
             var button = Instantiate(BtnRewardButton, SclButtons.content, false);
             button.SetData(reward, _bus);
-            button.OnClick += del;
+            button.OnClick += onClick;
             _buttons.Add(button);
             UpdateAll();
         }
@@ -169,13 +169,13 @@ namespace Alvario.Stonies.UI
             switch (destroyButtonMessage.ButtonToDestroy)
             {
                 case DestroyButtonMessage.Button.Starterpack:
-                    destroyActionButton = _buttons.Find((b => b is StarterpackButton));
+                    destroyActionButton = _buttons.Find(b => b is StarterpackButton);
                     break;
                 case DestroyButtonMessage.Button.FirstPayment:
-                    destroyActionButton = _buttons.Find((b => b is FirstPaymentItemButton));
+                    destroyActionButton = _buttons.Find(b => b is FirstPaymentItemButton);
                     break;
                 case DestroyButtonMessage.Button.PrimeDayOfferButton:
-                    destroyActionButton = _buttons.Find((b => b is PrimeDayOfferButton));
+                    destroyActionButton = _buttons.Find(b => b is PrimeDayOfferButton);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -233,21 +233,21 @@ namespace Alvario.Stonies.UI
         {
             foreach (var buttonAction in _buttons)
             {
-                var b = buttonAction as PendingRewardButton;
-                if (b == null)
+                var rewardButton = buttonAction as PendingRewardButton;
+                if (rewardButton == null)
                     continue;
-                if (b.GetData().Type == onSubmitPendingRewardMessage.Reward.Type &&
-                    b.GetData().Params.SequenceEqual(onSubmitPendingRewardMessage.Reward.Params))
+                if (rewardButton.GetData().Type == onSubmitPendingRewardMessage.Reward.Type &&
+                    rewardButton.GetData().Params.SequenceEqual(onSubmitPendingRewardMessage.Reward.Params))
                 {
-                    if (b.CurrentCount > 1)
+                    if (rewardButton.CurrentCount > 1)
                     {
-                        b.DecreaseCount();
+                        rewardButton.DecreaseCount();
                         return;
                     }
                     // The loop breaks right after Remove, so the enumerator is never advanced over
                     // the changed list.
-                    _buttons.Remove(b);
-                    Destroy(b.gameObject);
+                    _buttons.Remove(rewardButton);
+                    Destroy(rewardButton.gameObject);
                     UpdateAll();
                     break;
                 }
@@ -285,9 +285,9 @@ namespace Alvario.Stonies.UI
             SpawnStarterpack(addStarterpackMessage.PaymentItem, addStarterpackMessage.OnClick);
         }
 
-        private void OnAddTimeChallenge(AddTimeChallengeMessage onSetTimeChallengeActive)
+        private void OnAddTimeChallenge(AddTimeChallengeMessage addTimeChallengeMessage)
         {
-            SpawnTimeChallengeButton(onSetTimeChallengeActive.TimeChallenge.Data, onSetTimeChallengeActive.OnClick);
+            SpawnTimeChallengeButton(addTimeChallengeMessage.TimeChallenge.Data, addTimeChallengeMessage.OnClick);
         }
 
         private void OnShowPrimeDayOfferButton(ShowPrimeDayOfferButtonMessage showPrimeDayOfferButtonMessage)
