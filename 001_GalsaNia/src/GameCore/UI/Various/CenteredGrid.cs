@@ -19,17 +19,17 @@ namespace GameCore.UI.Various
             base.SetLayoutVertical();
             if (m_Constraint == Constraint.FixedColumnCount)
             {
-                // Despite the name, this is the number of full rows. Example: 7 children and 3
-                // columns give 2 full rows and 6 boxes outside the last row.
-                var lastRowCount = transform.childCount/m_ConstraintCount;
-                var boxesNotInLastRow = lastRowCount*m_ConstraintCount;
+                // Example: 7 children and 3 columns give 2 full rows and 6 boxes outside the last
+                // row.
+                var fullRowCount = transform.childCount/m_ConstraintCount;
+                var boxesNotInLastRow = fullRowCount*m_ConstraintCount;
                 //if number of child is cleanly divisible by m_ConstraintCounte
                 if (boxesNotInLastRow == transform.childCount) return;
                 // For 7 children and 3 columns: freeBoxes = 7 - 6 - 1 = 0, so the single box sits
                 // at x = 0. Two boxes give freeBoxes 1 and positions -½(cell+spacing) and
                 // +½(cell+spacing).
                 var freeBoxes = transform.childCount - boxesNotInLastRow - 1;
-                var totalOffset = m_CellSize*freeBoxes + ((Vector2)m_Spacing)*freeBoxes;
+                var totalOffset = m_CellSize*freeBoxes + m_Spacing*freeBoxes;
                 var j = boxesNotInLastRow;
                 for (var i = 0; j < transform.childCount; i++)
                 {
