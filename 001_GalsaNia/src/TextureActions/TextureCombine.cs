@@ -14,22 +14,21 @@ namespace TextureActions
             // This copy lets the overlay act as scratch space and be restored afterwards.
             var overlayPixelsCopy = textureOverlay.GetPixels();
 
-            // Here x counts rows and y counts columns.
-            for (var x = 0; x < textureOverlay.height; x++)
+            for (var y = 0; y < textureOverlay.height; y++)
             {
-                for (var y = 0; y < textureOverlay.width; y++)
+                for (var x = 0; x < textureOverlay.width; x++)
                 {
-                    if (textureOverlay.GetPixel(y, x).a < 1)
+                    if (textureOverlay.GetPixel(x, y).a < 1)
                     {
-                        var overlayColor = textureOverlay.GetPixel(y, x);
+                        var overlayColor = textureOverlay.GetPixel(x, y);
                         var backgroundColor = textureBackground.GetPixel(
-                            (int) textureOverlayOffset.x + y,
-                            (int) textureOverlayOffset.y + x);
+                            (int) textureOverlayOffset.x + x,
+                            (int) textureOverlayOffset.y + y);
                         // The overlay's alpha is its weight: alpha 0.25 keeps 25% overlay and 75%
                         // background.
                         var finalColor = Color.Lerp(overlayColor, backgroundColor, 1 - overlayColor.a);
                         
-                        textureOverlay.SetPixel(y, x, mergeAlphaPixel ? finalColor : overlayColor);
+                        textureOverlay.SetPixel(x, y, mergeAlphaPixel ? finalColor : overlayColor);
                     }
                 }
             }
