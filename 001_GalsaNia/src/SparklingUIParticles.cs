@@ -39,7 +39,7 @@ public class SparklingUIParticles : MaskableGraphic
         {
             // Holds half the current 3D size, used as the quad's half-extent. A size of 10 puts
             // the corners 5 units either side of the centre.
-            Vector3 particlePosition = particles[particleIndex].GetCurrentSize3D(particleSys)*0.5f;
+            Vector3 halfSize = particles[particleIndex].GetCurrentSize3D(particleSys)*0.5f;
 
             // Corners run bottom-left, top-left, top-right, bottom-right, matching the UVs and
             // positions set below.
@@ -55,15 +55,15 @@ public class SparklingUIParticles : MaskableGraphic
             quad[3] = UIVertex.simpleVert;
             quad[3].uv0 = new Vector2(particleUV.z, particleUV.y);
 
-            Vector2 pos;
+            Vector2 bottomLeft;
 
-            pos = new Vector2(particles[particleIndex].position.x - particlePosition.x, particles[particleIndex].position.y - particlePosition.y);
-            var pos2 = new Vector2(particles[particleIndex].position.x + particlePosition.x, particles[particleIndex].position.y + particlePosition.y);
+            bottomLeft = new Vector2(particles[particleIndex].position.x - halfSize.x, particles[particleIndex].position.y - halfSize.y);
+            var topRight = new Vector2(particles[particleIndex].position.x + halfSize.x, particles[particleIndex].position.y + halfSize.y);
 
-            quad[0].position = new Vector2(pos.x, pos.y);
-            quad[1].position = new Vector2(pos.x, pos2.y);
-            quad[2].position = new Vector2(pos2.x, pos2.y);
-            quad[3].position = new Vector2(pos2.x, pos.y);
+            quad[0].position = new Vector2(bottomLeft.x, bottomLeft.y);
+            quad[1].position = new Vector2(bottomLeft.x, topRight.y);
+            quad[2].position = new Vector2(topRight.x, topRight.y);
+            quad[3].position = new Vector2(topRight.x, bottomLeft.y);
 
             quad[0].color = particles[particleIndex].GetCurrentColor(particleSys);
             quad[1].color = particles[particleIndex].GetCurrentColor(particleSys);
