@@ -222,9 +222,9 @@ public class AlvarioLanguageTool : MonoBehaviour
             // getLanguage returns a bare language code such as "de", which the prefix scan in
             // GetLanguageByCode resolves.
             var androidJavaLocale = new AndroidJavaClass("java.util.Locale");
-            var androidJavaObject = androidJavaLocale.CallStatic<AndroidJavaObject>("getDefault");
-            var userCountryCode = androidJavaObject.Call<string>("getLanguage");
-            return GetLanguageByCode(userCountryCode);
+            var defaultLocale = androidJavaLocale.CallStatic<AndroidJavaObject>("getDefault");
+            var languageCode = defaultLocale.Call<string>("getLanguage");
+            return GetLanguageByCode(languageCode);
         }
         catch { }
         return "English";
