@@ -95,8 +95,8 @@ namespace Alvario.Stonies.Modules.Settings
 
         private void OnToggleFullscreen(bool isOn)
         {
-            var x = Screen.currentResolution.width;
-            var y = Screen.currentResolution.height;
+            var width = Screen.currentResolution.width;
+            var height = Screen.currentResolution.height;
             PlayerPrefs.SetInt("fullscreen_enabled", isOn == true ? 1 : 0);
             Screen.fullScreen = isOn;
 
