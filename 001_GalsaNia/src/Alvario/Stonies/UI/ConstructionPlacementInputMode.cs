@@ -21,15 +21,15 @@ namespace Alvario.Stonies.UI
 	public class ConstructionPlacementInputMode : MoveEntityInputMode, IStartPositionInputMode
 	{
 		private readonly IExtensionManager _extensionManager;
-		private readonly IConstructionManager _factoryManager;
+		private readonly IConstructionManager _constructionManager;
 		private readonly PathNetwork _pathNetwork;
 
 		private bool _startInstantly;
 
-		public ConstructionPlacementInputMode (IConstructionManager factoryManager, string templateId, bool drag, bool startInstantly = false) :
-			base(factoryManager.CreateConstructionForFree(templateId, Cell.GetCell(0, 0)), drag, startInstantly)
+		public ConstructionPlacementInputMode (IConstructionManager constructionManager, string templateId, bool drag, bool startInstantly = false) :
+			base(constructionManager.CreateConstructionForFree(templateId, Cell.GetCell(0, 0)), drag, startInstantly)
 		{
-			_factoryManager = factoryManager;
+			_constructionManager = constructionManager;
 			_pathNetwork = ServiceLocator.Instance.GetService<IInstanceManager>().Own.PathNetwork;
 			_extensionManager = ServiceLocator.Instance.GetService<IExtensionManager>();
 			_startInstantly = startInstantly;
