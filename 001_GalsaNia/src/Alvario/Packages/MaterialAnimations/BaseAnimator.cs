@@ -42,8 +42,8 @@ namespace Alvario.Packages.MaterialAnimations
             }
 
             // A random start within Duration keeps several animators from moving in step.
-            var r = new System.Random();
-            CurrentTimer = (float)r.NextDouble() * Duration;
+            var random = new System.Random();
+            CurrentTimer = (float)random.NextDouble() * Duration;
         }
 
         public void Reset()
