@@ -10,7 +10,7 @@ namespace GalsaNia.Tests.Core
 		static Cell C(int x, int y, int z = 0) => Cell.GetCell(x, y, z);
 
 		[Fact]
-		public void CellSetJob_BuildTransformQueryMergeAndSerialize()
+		public void CellSet_BuildTransformQueryMergeAndSerialize()
 		{
 			var set = new CellSet(1, 2, 3, 2, 0, 1);
 			Assert.Equal(6, set.Count);

@@ -40,7 +40,7 @@ namespace GalsaNia.Tests.Core
 		}
 
 		[Fact]
-		public void EntityWorldJob_AddQueryReindexAndRemove()
+		public void EntityWorld_AddQueryReindexAndRemove()
 		{
 			var bus = new MessageBus();
 			var manager = new EntityManager(bus);

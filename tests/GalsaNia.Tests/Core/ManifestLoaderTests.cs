@@ -21,7 +21,7 @@ namespace GalsaNia.Tests.Core
 			"<unknown/><items><item id='a'><size value='5'/></item></items></manifest>";
 
 		[Fact]
-		public void ManifestJob_HandsEachElementToItsLoader()
+		public void Manifest_HandsEachElementToItsLoader()
 		{
 			var loader = new ManifestLoader(new XmlGraphSerializerFactory());
 			var items = new ItemDefinitions();

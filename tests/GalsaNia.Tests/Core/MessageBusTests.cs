@@ -12,7 +12,7 @@ namespace GalsaNia.Tests.Core
 		}
 
 		[Fact]
-		public void BusJob_DeliversToMatchingSubscribersUntilTheTokenIsDisposed()
+		public void Bus_DeliversToMatchingSubscribersUntilTheTokenIsDisposed()
 		{
 			var bus = new MessageBus();
 			var texts = new List<string>();

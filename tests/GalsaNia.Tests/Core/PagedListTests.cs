@@ -7,7 +7,7 @@ namespace GalsaNia.Tests.Core
 	public class PagedListTests
 	{
 		[Fact]
-		public void PagedListJob_PagesCountsWrapsAndRaisesSubsetEvents()
+		public void PagedList_PagesCountsWrapsAndRaisesSubsetEvents()
 		{
 			var list = new PagedList<int>(5, Enumerable.Range(1, 12));
 			var changes = 0;

@@ -10,7 +10,7 @@ namespace GalsaNia.Tests.Core
 	public class UtilTests
 	{
 		[Fact]
-		public void UtilityJob_ExtensionsAndMath()
+		public void Utility_ExtensionsAndMath()
 		{
 			var list = new List<int> { 1, 2, 3 };
 			list.Swap(0, 2);
@@ -37,7 +37,7 @@ namespace GalsaNia.Tests.Core
 		}
 
 		[Fact]
-		public void LoggingJob_RaisesEventsWithLevelsAndTimes()
+		public void Logging_RaisesEventsWithLevelsAndTimes()
 		{
 			var seen = new List<LogEventArgs>();
 			EventHandler<LogEventArgs> handler = (s, e) => seen.Add(e);
