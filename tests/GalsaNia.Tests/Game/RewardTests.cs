@@ -137,9 +137,9 @@ namespace GalsaNia.Tests.Game
             using (var game = new GameRig())
             {
                 game.StartPark();
-                var slots = new VOBuilding { cell_x = 105, cell_y = 112 };
-                slots.production_slots.Add(new VOProductionSlot { Id = (MongoId)"s1" });
-                var building = Place(new BuildingDataProvider(slots, new VOParkObjectTemplate { id = (MongoId)"building_shrine" }));
+                var buildingData = new VOBuilding { cell_x = 105, cell_y = 112 };
+                buildingData.production_slots.Add(new VOProductionSlot { Id = (MongoId)"s1" });
+                var building = Place(new BuildingDataProvider(buildingData, new VOParkObjectTemplate { id = (MongoId)"building_shrine" }));
                 var construction = Place(new ConstructionDataProvider(new VOParkObject { cell_x = 108, cell_y = 113 }, new VOParkObjectTemplate { id = (MongoId)"construction_hut" }));
                 var deco = Deco();
 
