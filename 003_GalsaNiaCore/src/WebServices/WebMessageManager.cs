@@ -74,7 +74,7 @@ namespace GalsaNia.Core.WebServices
             {
                 // Marks the message ids in the body as retries; bodies with no "msg_" are left
                 // unchanged.
-                message.postData = message.postData.Replace( "msg_", "r_msg_" );
+                message.postData = message.postData.Replace( MultiAsyncCall.BASIC_MESSAGE_ID_PREFIX, MultiAsyncCall.RETRY_MESSAGE_ID_PREFIX );
             }
             else
                 Logger.Log( "[Resend:b]Need to resend message but cannot add retry message id ...", LogLevel.Warning );

@@ -111,7 +111,7 @@ namespace Alvario.Stonies.UI
             UpdateAll();
         }
 
-        public void SpawnPrimeDayOfferButton(global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate template, Action<global::Upgame.Alvario.PrimeDay.VOPrimeDayOfferTemplate> onClick)
+        public void SpawnPrimeDayOfferButton(VOPrimeDayOfferTemplate template, Action<VOPrimeDayOfferTemplate> onClick)
         {
             var button = Instantiate(BtnPrimeDayOffer, SclButtons.content, false);
             button.SetData(template, _bus);

@@ -81,7 +81,7 @@ namespace Alvario.Stonies.Modules.Settings
             ToggleNotifyPlayReminder7.isOn = Data.Settings.PlayReminder7Enabled;
             // Set before the listeners are attached so loading values does not trigger the
             // graphics and fullscreen handlers.
-            ToggleFullscreen.isOn = PlayerPrefs.GetInt("fullscreen_enabled") == 1 ? true : false;
+            ToggleFullscreen.isOn = PlayerPrefs.GetInt("fullscreen_enabled") == 1;
             ToggleHighGraphics.onValueChanged.AddListener(OnToggleHighGraphics);
             ToggleFullscreen.onValueChanged.AddListener(OnToggleFullscreen);
         }
@@ -90,14 +90,12 @@ namespace Alvario.Stonies.Modules.Settings
         {
             // Quality level 1 for high graphics, 0 otherwise; depends on the project having at
             // least two quality levels.
-            QualitySettings.SetQualityLevel(val == true ? 1 : 0);
+            QualitySettings.SetQualityLevel(val ? 1 : 0);
         }
 
         private void OnToggleFullscreen(bool isOn)
         {
-            var width = Screen.currentResolution.width;
-            var height = Screen.currentResolution.height;
-            PlayerPrefs.SetInt("fullscreen_enabled", isOn == true ? 1 : 0);
+            PlayerPrefs.SetInt("fullscreen_enabled", isOn ? 1 : 0);
             Screen.fullScreen = isOn;
 
             if(isOn)

@@ -49,12 +49,12 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
       if(this._listContentProvider == null)
         this._listContentProvider = new ListProvider<IReward, RewardViewModel>(this.ListConfig)
         {
-          UpdateDelegate = new ListProvider<IReward, RewardViewModel>.UpdateViewModel(this.UpdateReward)
+          UpdateDelegate = this.UpdateReward
         };
       this._dataProvider = this.Entity.GetModule<BuildingDataProvider>();
       this._doScale = false;
       // Any upgrade change redraws the panel so stage, icon and rewards stay in step.
-      this.AddSubscribtionForCleanup(this._messageBus.Subscribe<UpgradeChangedMessage>(new System.Action<UpgradeChangedMessage>(this.OnUpgradeChanged)));
+      this.AddSubscribtionForCleanup(this._messageBus.Subscribe<UpgradeChangedMessage>(this.OnUpgradeChanged));
       // Set before the first Refresh so OnEnable, which may fire earlier, skips refreshing until
       // the data provider exists.
       this._isInitialized = true;

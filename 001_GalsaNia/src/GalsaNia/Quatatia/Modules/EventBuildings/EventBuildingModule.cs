@@ -57,7 +57,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
           {
             // Remaining time is measured from the challenge's creation on the realtime clock, so a
             // challenge with 100 s remaining, created at 50 s, has ended at 150 s.
-            _isEventRunning = _challenge.Data.RemainingTime - (Time.realtimeSinceStartup - _challenge.Data.TimeOfCreation) > 0f ? true : false;
+            _isEventRunning = _challenge.Data.RemainingTime - (Time.realtimeSinceStartup - _challenge.Data.TimeOfCreation) > 0f;
           }
 
           _hasEvent = true;
@@ -119,7 +119,7 @@ namespace GalsaNia.Quatatia.Modules.EventBuildings
         if(_challenge == null) return false;
         // Recomputed on every read because the remaining time shrinks continuously; Collectable
         // reads it here.
-        _isEventRunning = _challenge.Data.RemainingTime - (Time.realtimeSinceStartup - _challenge.Data.TimeOfCreation) > 0f ? true : false;
+        _isEventRunning = _challenge.Data.RemainingTime - (Time.realtimeSinceStartup - _challenge.Data.TimeOfCreation) > 0f;
         return _isEventRunning;
       }
     }

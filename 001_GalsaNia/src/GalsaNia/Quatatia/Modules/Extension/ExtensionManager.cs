@@ -129,7 +129,7 @@ namespace GalsaNia.Quatatia.Modules.Extension
 		public override int PriorityNum
 		{
 			// Higher than the lowest default of 1, so this service initializes ahead of those.
-			get { return 3; } //higher than lowest default of 1
+			get { return 3; }
 		}
 
 		public override InitPriority Priority
