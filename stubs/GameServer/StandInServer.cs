@@ -69,8 +69,16 @@ namespace GameServer
                 catch( Exception e )
                 {
                     _log.WriteLine( "  failed: " + e.Message );
-                    context.Response.StatusCode = 500;
-                    context.Response.Close();
+                    try
+                    {
+                        context.Response.StatusCode = 500;
+                        context.Response.Close();
+                    }
+                    catch( ObjectDisposedException )
+                    {
+                        // Stop closed the listener, and with it this response, during the call.
+                        return;
+                    }
                 }
             }
         }
