@@ -17,7 +17,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		/// Starts as an empty 0-sized set and is later replaced by the caller's set, which is
 		/// shared, not copied.
 		/// </summary>
-		CellSet _dummyCellSet = new CellSet (0,0,0,0,0,0);
+		CellSet _localOccupiedCells = new CellSet (0,0,0,0,0,0);
 		GameEntity _owner;
 		public static int InstanceCount;
 
@@ -67,13 +67,13 @@ namespace GalsaNia.Core.Game.Entities.Modules
 			{
 				var old = Cell;
 				this.Cell = cell;
-				OnMoved(old, Cell, _dummyCellSet);
+				OnMoved(old, Cell, _localOccupiedCells);
 			}
 		}
 
 		public void MoveTo(float x, float y, float z = 0)
 		{
-			Reset(x, y, _dummyCellSet, z);
+			Reset(x, y, _localOccupiedCells, z);
 		}
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 			var cellAdjusted = AdjustCellAndLocalOffset();
 			if (cellAdjusted)
 			{
-				OnMoved(old, Cell, _dummyCellSet);
+				OnMoved(old, Cell, _localOccupiedCells);
 			}
 		}
 
@@ -133,10 +133,10 @@ namespace GalsaNia.Core.Game.Entities.Modules
 			_localOffsetX = x - cellX;
 			_localOffsetY = y - cellY;
 			_localOffsetZ = z - cellZ;
-			_dummyCellSet = localOccupiedCells;
+			_localOccupiedCells = localOccupiedCells;
 			// Unlike Reset, raises OnMoved even when the cell is unchanged, though OnMoved itself
 			// drops an unchanged cell.
-			OnMoved(old, Cell, _dummyCellSet);
+			OnMoved(old, Cell, _localOccupiedCells);
 		}
 
 		public void Reset(float x, float y, CellSet localOccupiedCells, float z = 0)
@@ -150,9 +150,9 @@ namespace GalsaNia.Core.Game.Entities.Modules
 			_localOffsetX = x - cellX;
 			_localOffsetY = y - cellY;
 			_localOffsetZ = z - cellZ;
-			_dummyCellSet = localOccupiedCells;
+			_localOccupiedCells = localOccupiedCells;
 			if (cellChanged)
-				OnMoved(old, Cell, _dummyCellSet);
+				OnMoved(old, Cell, _localOccupiedCells);
 		}
 
 		/// <summary>
@@ -198,7 +198,7 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		public void Flip()
 		{
 			Flipped = !Flipped;
-			OnFlipped(_dummyCellSet);
+			OnFlipped(_localOccupiedCells);
 		}
 
 		/// <summary>
@@ -208,14 +208,14 @@ namespace GalsaNia.Core.Game.Entities.Modules
 		{
 		}
 
-		public CellSet LocalCells => _dummyCellSet;
+		public CellSet LocalCells => _localOccupiedCells;
 
 		public bool Occupies(Cell cell)
 		{
-			return _dummyCellSet.Contains(cell);
+			return _localOccupiedCells.Contains(cell);
 		}
 
-		public CellSet OccupiedCells => _dummyCellSet;
+		public CellSet OccupiedCells => _localOccupiedCells;
 
 		public GameEntity Owner
 		{
